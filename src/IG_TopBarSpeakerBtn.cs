@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class IG_TopBarSpeakerBtn : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnClick()
+	{
+		IG_TopBar.m_bSpeakerClicked = true;
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class IG_SlotBarNegativeBtn : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+
+	void OnClick()
+	{
+		IG_SlotBar.m_bNegativeBtnClicked = true;
+	}
+}

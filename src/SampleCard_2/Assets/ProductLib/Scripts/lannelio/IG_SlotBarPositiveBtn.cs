@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class IG_SlotBarPositiveBtn : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+
+	void OnClick()
+	{
+		IG_SlotBar.m_bPositiveBtnClicked = true;
+	}
+}

@@ -1,0 +1,34 @@
+namespace GtLegacy.Network
+{
+	public enum PERMISSION_TYPE : byte
+	{
+		NOT_READY				= 0,
+		OK						= 1,
+		UNKNOWN_USER			= 2,
+		DUPLICATE				= 3,
+		INVALID_ACCOUNT			= 4,
+		ACCESS_DENIED			= 5,
+		CONNECTION_FAILED		= 6,
+		CREDIT_UNSUCCESS		= 7,
+		USER_FULL				= 8,
+		VERSION_FAILED			= 9,
+		ACCOUNT_DISABLE			= 10,
+		UNDEFINED				= 11,
+		USER_NSME_IS_EMPTY		= 20,
+		USER_IP_IS_NOT_ALLOWED  = 21,
+		CHECK_KEY_IS_ZERO		= 22,
+		L1_ACCESS_DENIED		= 24,
+		NOT_SOBER               = 25,
+		RECONNECT_ERROR         = 26,
+		NO_BASE                 = 27,
+		CENTRAL_NOT_FOUND       = 31,
+		TIMEOUT					= 32,
+		RELOGIN_TOO_FAST		= 33,
+		HS_CODE_REQUIRED		= 34,
+		NO_NICKNAME				= 35,
+		MACODE_DECODE_FAILED	= 36,
+		FROM_BASE_RECONNECT_SUCCESSFUL = 40,
+		ACCOUNT_HK				= 50,
+		MAX
+	}
+}

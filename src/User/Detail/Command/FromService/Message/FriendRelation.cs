@@ -1,0 +1,24 @@
+namespace GtLegacy.Protocols
+{
+	public enum FriendRelation : byte
+	{
+		NO_RELATION				= 0x00,
+		FRIEND					= 0x01,
+		IN_BLACK_LIST			= 0x02,
+		NOT_FOUND				= 0x03,
+		ADD_FRIEND_REJECTED		= 0x04,
+		ACCESS_DB_ERROR			= 0x05,
+		TIMEOUT					= 0x06,
+		CONNECTION_ERROR		= 0x07,
+		ADD_SELF_AS_FRIEND_ERROR = 0x08,
+		ALREADY_BE_FRIEND		= 0x09,
+		REQUEST_RELATION_ERROR	= 0x0a,
+		EXCEED_MAX_RELATION		= 0x0b,
+		TARGET_IS_OFFLINE		= 0x0c,
+		BE_ADDED_AS_FRIEND		= 0x0d,
+		RESEND					= 0x0e,
+		CANNOT_MAKE_FRIEND_WITH_GM	= 0x0f,
+		TARGET_CANNOT_USE_ICALLCALL	= 0x10,
+		GUILD_LIST				= 0x11
+	}
+}

@@ -1,0 +1,37 @@
+namespace GtLegacy.Protocols
+{
+	/// <summary>
+	/// "message向user命令类型"
+	/// </summary>
+	public enum GtMessageServiceToUserCommandType : byte
+	{
+		PLAYER_LOGIN		= 200,
+		PLAYER_BASE_DATA	= 201,
+		GROUP_LIST			= 202,
+		FRIEND_LIST			= 203,
+		HAVE_MAIL			= 205,
+		FRIEND_MEMO_LIST	= 206,
+		PLAYER_LOGOUT		= 207,
+		ADD_FRIEND			= 208,
+		QUERY_ADD_FRIEND	= 209,
+		CREATE_GROUP		= 210,
+		DELETE_GROUP		= 211,
+		RENAME_GROUP		= 212,
+		MAINTAIN_GROUP_MEMBER		= 213,
+		CHANGE_RELATION		= 214,
+		WHISPER				= 215,
+		SEND_WHISPER		= 216,
+		SEND_MAIL			= 217,
+		GUILD_WHISPER		= 218,
+		SEND_BROADCAST		= 220,
+		CHANGE_STATE		= 221,
+		GET_FRIEND_SCORE	= 222,
+		CALL_GM				= 224,
+		SEND_MAIL_LIST		= 228,
+		SEND_MAIL_CONTENT	= 229,
+		SEND_MAIL_COUNT		= 230,
+		SEND_MAIL_NEW		= 231,
+		MAIL_ERROR			= 232,
+		MAIL_SUCCESS		= 233
+	}
+}

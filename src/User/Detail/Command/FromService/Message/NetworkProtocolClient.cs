@@ -1,0 +1,12 @@
+namespace GtLegacy.Protocols
+{
+    public enum PROTOCOL_CLIENT : int
+    {
+        LOGIN               = 1,
+        ALIVE               = 2,
+        LOGOUT              = 3,
+        READY               = 4,
+        NMENCODE            = 5,
+        IS_MSG_SERVER_ALIVE = 6
+    }
+}

@@ -1,0 +1,8 @@
+namespace Bralefen.User.Finance
+{
+	public enum InsertType : byte
+	{
+		FRONT = 1,
+		BACK = 2
+	}
+}
