@@ -229,7 +229,7 @@ namespace GtLegacy
                             info.encodeResult = encodeResult;
                             info.gameKind = this.m_resumeGameKind;
 
-                            Bralefen.Common.Command command3 = new Bralefen.Common.Command((byte)Gt1LoginProtocol.C2L_RESUME_PLAY);
+                            Bralefen.Common.Command command3 = new Bralefen.Common.Command((byte)Gt1LoginProtocol.C2L_REQ_RESUME_PLAY);
                             command3.WriteObject(info);
                             this.m_transmitter.SendCommand(command3);
                         }

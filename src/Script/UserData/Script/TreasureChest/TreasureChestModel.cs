@@ -449,7 +449,7 @@ namespace Bralefen.User.TreasureChest
 		private void OnReceiveTreasureChestDeleteAck(Command command) {
 			TreasureChestOperationAck ack = command.ReadObject<TreasureChestOperationAck>();
 
-			if(ack.result != TreasureChestOperationAckType.OK) {
+			if(ack.result != TreasureChestOperationAckType.SUCCESS) {
 				if(this.OnChestDeleted != null) {
 					TreasureChestResponse chestRes = new TreasureChestResponse();
 					chestRes.result = ack.result;
@@ -473,7 +473,7 @@ namespace Bralefen.User.TreasureChest
 		private void OnReceiveTreasureChestOpenAck(Command command) {
 			TreasureChestOperationAck ack = command.ReadObject<TreasureChestOperationAck>();
 
-			if(ack.result != TreasureChestOperationAckType.OK) {
+			if(ack.result != TreasureChestOperationAckType.SUCCESS) {
 				if(this.OnChestOpened != null) {
 					TreasureChestResponse chestRes = new TreasureChestResponse(ack.result);
 					this.OnChestOpened(chestRes);
@@ -505,7 +505,7 @@ namespace Bralefen.User.TreasureChest
 		private void OnReceiveTreasureChestMoveAck(Command command) {
 			TreasureChestOperationAck ack = command.ReadObject<TreasureChestOperationAck>();
 
-			if(ack.result != TreasureChestOperationAckType.OK) {
+			if(ack.result != TreasureChestOperationAckType.SUCCESS) {
 				if(this.OnChestMoved != null) {
 					TreasureChestResponse chestRes = new TreasureChestResponse(ack.result);
 					this.OnChestMoved(chestRes);
@@ -537,7 +537,7 @@ namespace Bralefen.User.TreasureChest
 		private void OnReceiveTreasureChestBuyAck(Command command) {
 			TreasureChestOperationAck ack = command.ReadObject<TreasureChestOperationAck>();
 
-			if(ack.result != TreasureChestOperationAckType.OK) {
+			if(ack.result != TreasureChestOperationAckType.SUCCESS) {
 				if(this.OnChestBought != null) {
 					TreasureChestResponse chestRes = new TreasureChestResponse(ack.result);
 					this.OnChestBought(chestRes);
@@ -568,7 +568,7 @@ namespace Bralefen.User.TreasureChest
 		private void OnReceiveTreasureChestSellAck(Command command) {
 			TreasureChestOperationAck ack = command.ReadObject<TreasureChestOperationAck>();
 
-			if(ack.result != TreasureChestOperationAckType.OK) {
+			if(ack.result != TreasureChestOperationAckType.SUCCESS) {
 				if(this.OnChestSold != null) {
 					TreasureChestResponse chestRes = new TreasureChestResponse(ack.result);
 					this.OnChestSold(chestRes);
@@ -607,7 +607,7 @@ namespace Bralefen.User.TreasureChest
 		private void OnReceiveTreasureChestCancelSellAck(Command command) {
 			TreasureChestOperationAck ack = command.ReadObject<TreasureChestOperationAck>();
 
-			if(ack.result != TreasureChestOperationAckType.OK) {
+			if(ack.result != TreasureChestOperationAckType.SUCCESS) {
 				if(this.OnChestSoldCancel != null) {
 					TreasureChestResponse chestRes = new TreasureChestResponse(ack.result);
 					this.OnChestSoldCancel(chestRes);

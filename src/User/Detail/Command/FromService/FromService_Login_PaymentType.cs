@@ -9,8 +9,9 @@ namespace GtLegacy
         L2C_PERMIT_TRANSFER		    = 31,
 
         C2L_CONNECTION_TRANSFER_BEGIN	= 11,
-        C2L_CONNECTION_TRANSFER_OK		= 12,
+        C2L_CONNECTION_TRANSFER_PERMITTED	= 12,
         C2L_REQ_RESUME_PLAY		        = 30,
         C2L_REQUEST_TRANSFER			= 31,
+        C2L_HSENCODE				= 32,
     }
 }

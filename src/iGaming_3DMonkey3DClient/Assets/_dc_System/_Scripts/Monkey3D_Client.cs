@@ -205,8 +205,8 @@ namespace Monkey3D
             m_bJoining = true;
             m_gameClient = m_userClient.CreateGameClient(this);
             ReleaseVersion version = new ReleaseVersion(
-                (CountryId)Bralefen.Common.Versions.CountryCode.TW,
-                ReleaseVersion.PhaseType.Release,
+                CountryId.COUNTRY_ID_TW,
+                ReleaseVersion.PhaseType.release,
                 8u);
 
             m_gameClient.Join(themeName, version);

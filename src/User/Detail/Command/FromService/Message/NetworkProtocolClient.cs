@@ -7,6 +7,7 @@ namespace GtLegacy.Protocols
         LOGOUT              = 3,
         READY               = 4,
         NMENCODE            = 5,
+        NEXT_LOGIN          = 7,
         IS_MSG_SERVER_ALIVE = 6
     }
 }

@@ -8,6 +8,7 @@ namespace GtLegacy.Protocols
         LOGOUT              = 4,
         SYSTEM_MESSAGE      = 5,
         NMRETURN            = 6,
+        VERIFY              = 8,
         IF_MSG_SERVER_ALIVE_ACK = 7
     }
 }

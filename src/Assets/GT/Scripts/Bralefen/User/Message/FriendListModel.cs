@@ -282,7 +282,7 @@ namespace Bralefen.User.Message {
             }
 
             friend.state = (UserState)((byte)friend.state & ~(byte)UserState.ONLINE);
-            friend.state = (UserState)((byte)friend.state & ~(byte)UserState.IN_ROOM);
+            friend.state = (UserState)((byte)friend.state & ~(byte)UserState.PLAYING);
             OnUpdated(friends);
         }
 

@@ -113,7 +113,7 @@ namespace Bralefen.User.Message
             data.data = (int) type;
             data.self = m_userName;
 
-            Command cmd = new Command( (byte)CommandType.Mail.GET_MAIL_BASE, data );
+            Command cmd = new Command( (byte)GtMessageUserToServiceCommandType.GET_MAIL_COUNT, data );
             m_messageClinet.SendCommand( cmd );
         }
 
@@ -161,7 +161,7 @@ namespace Bralefen.User.Message
             data.data = index;
             data.self = m_userName;
 
-            Command cmd = new Command( (byte)CommandType.Mail.GET_MAIL_LIST, data );
+            Command cmd = new Command( (byte)GtMessageUserToServiceCommandType.GET_MAIL_LIST, data );
             m_messageClinet.SendCommand( cmd );
         }
 
@@ -239,7 +239,7 @@ namespace Bralefen.User.Message
             data.data = mailIndex;
             data.self = m_userName;
 
-            Command cmd = new Command( (byte)CommandType.Mail.GET_MAIL_CONTENT, data );
+            Command cmd = new Command( (byte)GtMessageUserToServiceCommandType.GET_MAIL_CONTENT, data );
             m_messageClinet.SendCommand( cmd );
         }
 
@@ -283,7 +283,7 @@ namespace Bralefen.User.Message
                     data.data = mailinfo.mailIndex;
                     data.self = m_userName;
 
-                    Command updateCmd = new Command( (byte)CommandType.Mail.UPDATE_MAIL, data );
+                    Command updateCmd = new Command( (byte)GtMessageUserToServiceCommandType.SEND_MAIL_READED, data );
                     m_messageClinet.SendCommand( updateCmd );
                 }
             }
@@ -387,7 +387,7 @@ namespace Bralefen.User.Message
             data.isRead = true;
             data.hasAttachment = true;
 
-            Command cmd = new Command( (byte)CommandType.Mail.SEND_MAIL, data );
+            Command cmd = new Command( (byte)GtMessageUserToServiceCommandType.SEND_MAIL_NEW, data );
             m_messageClinet.SendCommand( cmd );
         }
 
@@ -437,7 +437,7 @@ namespace Bralefen.User.Message
                 data.data = mailIndex;
                 data.self = m_userName;
 
-                Command cmd = new Command( (byte)CommandType.Mail.DELETE_MAIL, data );
+                Command cmd = new Command( (byte)GtMessageUserToServiceCommandType.SEND_MAIL_DELETE, data );
                 m_messageClinet.SendCommand( cmd );
 
                 m_nowDeleteIndex = mailIndex;

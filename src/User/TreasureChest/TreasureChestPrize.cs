@@ -1,0 +1,11 @@
+using Bralefen.Serialization;
+
+namespace Bralefen.User.TreasureChest
+{
+	public class TreasureChestPrize : Serializable
+	{
+		public void GetObjectData(SerializationInfo info)
+		{
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Bralefen.Protocols
+{
+	public enum DropReason : byte
+	{
+		Unknown
+	}
+}

@@ -1,0 +1,7 @@
+namespace Bralefen.Protocols
+{
+	public enum EncodeResultType : byte
+	{
+		SUCCESS
+	}
+}

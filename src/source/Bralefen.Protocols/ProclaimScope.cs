@@ -1,0 +1,8 @@
+namespace Bralefen.Protocols
+{
+	public enum ProclaimScope : byte
+	{
+		GAME,
+		THEME
+	}
+}

@@ -1,0 +1,6 @@
+namespace Bralefen.Protocols
+{
+	public enum RejectReason : byte
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace Bralefen.Protocols
+{
+	public enum UserToAdminCommandType : byte
+	{
+		REPLY,
+		RESPONSE_LOUD
+	}
+}

@@ -1,0 +1,7 @@
+namespace Bralefen.Serialization
+{
+	public interface GtSerializable
+	{
+		void GetObjectData(SerializationInfo info);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Bralefen.Serialization
+{
+	public interface Jsonlizable
+	{
+		void GetObjectData(JsonlizationInfo info);
+	}
+}

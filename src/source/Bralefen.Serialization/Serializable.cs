@@ -1,0 +1,7 @@
+namespace Bralefen.Serialization
+{
+	public interface Serializable
+	{
+		void GetObjectData(SerializationInfo info);
+	}
+}

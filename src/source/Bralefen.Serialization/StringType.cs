@@ -1,0 +1,9 @@
+namespace Bralefen.Serialization
+{
+	public enum StringType
+	{
+		NARROW,
+		WIDE,
+		WIDE_UTF8
+	}
+}

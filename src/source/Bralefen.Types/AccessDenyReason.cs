@@ -1,0 +1,18 @@
+namespace Bralefen.Types
+{
+	public enum AccessDenyReason : byte
+	{
+		UNDEF = 0,
+		USER_NAME_NOT_FOUND = 1,
+		DUPLICATE_LOGIN = 2,
+		PASSWORD_INCORRECT = 3,
+		USER_NAME_IS_EMPTY = 4,
+		INVALID_PROTOCOL_VERSION = 5,
+		NO_BASE = 6,
+		REGISTER_BASE_FAIL = 7,
+		UNKNOWN = 11,
+		ACCOUNT_BANNED = 12,
+		RELOGIN_TOO_FAST = 13,
+		ACCOUNT_HK = 14
+	}
+}

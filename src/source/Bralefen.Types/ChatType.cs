@@ -1,0 +1,9 @@
+namespace Bralefen.Types
+{
+	public enum ChatType : byte
+	{
+		ICALL_CALL,
+		ANNOUNCE,
+		PROCLAIM
+	}
+}

@@ -1,0 +1,7 @@
+namespace Bralefen.Types
+{
+	public enum Color : byte
+	{
+		YELLOW
+	}
+}

@@ -1,0 +1,7 @@
+namespace Bralefen.Types
+{
+	public enum ServiceUserState : byte
+	{
+		NotUsing
+	}
+}

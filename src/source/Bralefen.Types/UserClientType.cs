@@ -1,0 +1,6 @@
+namespace Bralefen.Types
+{
+	public enum UserClientType : byte
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace Bralefen.Types
+{
+	public enum WebDomainType
+	{
+		UNDEFINED,
+		TORVAREN
+	}
+}

@@ -1,0 +1,7 @@
+namespace Bralefen
+{
+	public enum MessageToBaseType
+	{
+		USER_KEEPALIVE = 22
+	}
+}

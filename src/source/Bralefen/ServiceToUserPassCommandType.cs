@@ -1,0 +1,7 @@
+namespace Bralefen
+{
+	public enum ServiceToUserPassCommandType : byte
+	{
+		NOTIFY_SERVICE_EVENTS
+	}
+}

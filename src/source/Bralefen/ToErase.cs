@@ -1,0 +1,7 @@
+namespace Bralefen
+{
+	// marks an ItemUpdate that erases its key
+	public class ToErase
+	{
+	}
+}
