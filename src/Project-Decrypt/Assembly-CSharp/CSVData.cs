@@ -101,6 +101,7 @@ public class CSVData
 			ArrayList arrayList;
 			if (this._Data.TryGetValue(row, out arrayList))
 			{
+				CSVData.currentUnit.parentRef = this;
 				CSVData.currentUnit._Data = arrayList;
 				return CSVData.currentUnit;
 			}
