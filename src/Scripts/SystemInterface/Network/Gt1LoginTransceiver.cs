@@ -170,7 +170,7 @@ namespace GtLegacy
         void OnAccessDenied(PERMISSION_TYPE permissionType)
         {
             Tracer.WriteWarn("AccessDenied by login L1, permission type: " + permissionType);
-            m_accessDenyReason = (AccessDenyReason)permissionType;
+            m_accessDenyReason = UserTypes.GetAccessDenyReason(permissionType);
 
             switch (permissionType)
             {
@@ -253,7 +253,7 @@ namespace GtLegacy
                         }
                         else
                         {
-                            if (OnAccessDeniedEvent != null) OnAccessDeniedEvent((AccessDenyReason)permit.permission);
+                            if (OnAccessDeniedEvent != null) OnAccessDeniedEvent(UserTypes.GetAccessDenyReason((PERMISSION_TYPE)permit.permission));
                         }
                         break;
                     }
@@ -292,7 +292,7 @@ namespace GtLegacy
                                 }
                                 else
                                 {
-                                    if (OnAccessDeniedEvent != null) OnAccessDeniedEvent((AccessDenyReason)permit.permission);
+                                    if (OnAccessDeniedEvent != null) OnAccessDeniedEvent(UserTypes.GetAccessDenyReason(permit.permission));
                                 }
                                 break;
                         }

@@ -583,7 +583,7 @@ namespace GtLegacy.Network
                 catch (SocketException _e)
                 {
                     // 10035 == WSAEWOULDBLOCK
-                    _isConnected = (_e.ErrorCode != 10035);
+                    _isConnected = (_e.SocketErrorCode != SocketError.WouldBlock);
                 }
 
                 return !_isConnected;

@@ -2262,7 +2262,7 @@ namespace Bralefen.User.Detail
         private void DoStateBaseDisconnecting()
         {
             m_baseTransceiver.MainProcess();
-            if (m_baseTransceiver.isDisconnected)
+            if (m_baseTransceiver.isDisconnected || m_baseTransceiver.isConnectFailed)
             {
                 m_state.Transit(UserClientState.FINAL);
                 UnityEngine.Debug.Log("DoStateBaseDisconnecting.....");

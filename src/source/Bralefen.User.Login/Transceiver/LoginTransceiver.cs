@@ -43,7 +43,7 @@ namespace Bralefen.User.Transceiver
 		//================================================================================
 		public void RequestTransfer(string gameName)
 		{
-			Assert.IsTrue(() => TransferState.INITIAL == m_transferState);	// 遷移失敗。開発者はログインを送信できる状態までいってませんね？
+			Assert.IsTrue(() => TransferState.INITIAL == m_transferState || TransferState.REJECTED == m_transferState || TransferState.PERMITTED == m_transferState);	// 遷移失敗。開発者はログインを送信できる状態までいってませんね？
 
 			var requestContent = new Protocols.RequestTransferContent(uint.MaxValue, gameName);
 			var command = new Bralefen.Common.Command(REQUEST_TRANSFER_COMMAND);

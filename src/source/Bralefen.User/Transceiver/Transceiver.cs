@@ -55,7 +55,7 @@ namespace Bralefen.User.Transceiver
 		{
 			Assert.IsTrue(() => ConnectState.CONNECTING == connectState);
 
-			accessDenyReason = (AccessDenyReason)permissionType;
+			accessDenyReason = UserTypes.GetAccessDenyReason(permissionType);
 			connectState = ConnectState.ACCESS_DENIED;
 		}
 

@@ -1,0 +1,9 @@
+namespace Bralefen.User.Detail
+{
+	internal enum ServerType
+	{
+		GAME,
+		SERVICE,
+		BASE
+	}
+}

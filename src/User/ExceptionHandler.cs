@@ -1,0 +1,6 @@
+using System;
+
+namespace Bralefen.User
+{
+	public delegate void ExceptionHandler(Exception e);
+}

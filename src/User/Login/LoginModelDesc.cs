@@ -1,0 +1,7 @@
+namespace Bralefen.User.Login
+{
+	public class LoginModelDesc
+	{
+		public short gameKind { get; set; }
+	}
+}
