@@ -25,8 +25,14 @@ namespace UnityEngine
         public static bool hasQuit { get; private set; }
         internal static bool s_quitCancelled;
 
+        /// <summary>Clears every object (they count as destroyed, with no messages), the time and the input.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in s_objects)
+            {
+                go.m_destroyed = true;
+                foreach (Component c in go.m_components) c.m_destroyed = true;
+            }
             s_objects.Clear();
             s_destroyQueue.Clear();
             s_invokes.Clear();

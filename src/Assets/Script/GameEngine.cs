@@ -7,7 +7,7 @@ using lannelio;
 
 public class GameEngine : MonoBehaviour
 {
-    public LoginInfo m_accountInfo = default(LoginInfo);
+    public LoginInfo m_accountInfo = new LoginInfo();
 
     bool m_isFocus = false;
     bool m_isClientMoneyMode = true;

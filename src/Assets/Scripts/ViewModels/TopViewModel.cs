@@ -145,6 +145,9 @@ public class TopViewModel : MonoBehaviour
 	{
 		MessageUIPanel.gameObject.SetActive(false);
 		CurrentMsgUIPriority = TopViewModel.MessageUI_Priority.None;
+		UIEventListener.Get(MessageUIConfirmButton.gameObject).onClick = ButtonClickMessageUI;
+		UIEventListener.Get(MessageUIOKButton.gameObject).onClick = ButtonClickMessageUI;
+		UIEventListener.Get(MessageUINOButton.gameObject).onClick = ButtonClickMessageUI;
 		GameObject gameObject = GameObject.Find("TopframeContainer/UI Root (2D)/Camera/Anchor/Panel/Bar_MenuBtn");
 		if (gameObject != null)
 		{
@@ -916,6 +919,10 @@ public class TopViewModel : MonoBehaviour
 	public void ShowHideMessageUI(bool flag)
 	{
 		MessageUIPanel.gameObject.SetActive(flag);
+		if (!flag)
+		{
+			CurrentMsgUIPriority = TopViewModel.MessageUI_Priority.None;
+		}
 	}
 
 	public void ShowMessageUI(MessageUI_Priority r_Type, MessageUI_BtnType r_BtnType, string r_Content, TopMenuEventDelegate r_CallbackOK = null, TopMenuEventDelegate r_CallbackCancel = null, int CountDownSecond = 0, TopMenuEventDelegate r_CallbackTimeOut = null)

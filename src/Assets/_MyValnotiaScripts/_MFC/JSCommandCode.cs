@@ -267,29 +267,29 @@ public class JSCommandCode : MonoBehaviour
     void FixedUpdate()
     {
     }
-    public void mfcJSSendCmd(int key, string val)
+    public void mfcJSSendCmd(uint key, string val)
     {
         if (!Application.isWebPlayer)
         {
             return;
         }
-        JSDataItem item = new JSDataItem(JSDataItem.DATA_COMMAND_SEND, key, val, string.Empty);
+        JSDataItem item = new JSDataItem(JSDataItem.DATA_COMMAND_SEND, (int)key, val, string.Empty);
         addItem(item);
         item = null;
     }
-    public void JSSendData(int key, string arg1, string arg2)
+    public void JSSendData(uint key, string arg1, string arg2)
     {
-        JSDataItem item = new JSDataItem(JSDataItem.DATA_TEANSFER_SEND, key, arg1, arg2);
+        JSDataItem item = new JSDataItem(JSDataItem.DATA_TEANSFER_SEND, (int)key, arg1, arg2);
         addItem(item);
         item = null;
     }
-    public void JSSendOther(int key, string arg1)
+    public void JSSendOther(uint key, string arg1)
     {
         if (!Application.isWebPlayer)
         {
             return;
         }
-        JSDataItem item = new JSDataItem(JSDataItem.DATA_OTHER, key, arg1, string.Empty);
+        JSDataItem item = new JSDataItem(JSDataItem.DATA_OTHER, (int)key, arg1, string.Empty);
         addItem(item);
         item = null;
     }
