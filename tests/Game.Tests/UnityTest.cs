@@ -12,9 +12,14 @@ namespace Game.Tests
     {
         static readonly Dictionary<string, GameObject> s_roots = new Dictionary<string, GameObject>();
 
-        protected UnityTest() { PlayerLoop.Reset(); s_roots.Clear(); }
+        /// <summary>The errors and exceptions logged while the test runs (Unity logs an exception in a message and goes on).</summary>
+        protected readonly List<string> Errors = new List<string>();
 
-        public virtual void Dispose() { PlayerLoop.Reset(); }
+        protected UnityTest() { PlayerLoop.Reset(); s_roots.Clear(); Application.logMessageReceived += OnLog; }
+
+        public virtual void Dispose() { Application.logMessageReceived -= OnLog; PlayerLoop.Reset(); }
+
+        void OnLog(string text, string trace, LogType type) { if (type == LogType.Error || type == LogType.Exception) Errors.Add(text); }
 
         /// <summary>Finds or creates the object at a path such as "Root/Panel/Label", inactive objects included.</summary>
         protected static GameObject Obj(string path)
@@ -36,6 +41,14 @@ namespace Game.Tests
         }
 
         protected static T Add<T>(string path) where T : Component { return Obj(path).AddComponent<T>(); }
+
+        /// <summary>An atlas holding sprites of the given names, as an NGUI atlas asset does.</summary>
+        protected static UIAtlas Atlas(params string[] names)
+        {
+            var atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
+            foreach (string n in names) atlas.spriteList.Add(new UISpriteData { name = n });
+            return atlas;
+        }
 
         /// <summary>A click from the host, as NGUI's camera sends it.</summary>
         protected static void Click(GameObject go)
