@@ -108,6 +108,14 @@ public class ClientNetwork : MonoBehaviour, IUserClientCallbacks
 		Application.LoadLevel(LOBBY_SCENE);
 	}
 
+	void OnLevelWasLoaded(int level)
+	{
+		if (Application.loadedLevelName == LOBBY_SCENE && m_client != null)
+		{
+			GameEngine.Instance().showUserPanel();
+		}
+	}
+
 	public void OnConnectFailed(ReconnectParameters parameters)
 	{
 		if (!parameters.wantReconnect)
