@@ -225,6 +225,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
+            PlayerLoop.CheckMainThread("Find");
             if (name == null) return null;
             bool rooted = name.StartsWith("/");
             string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);

@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
         static readonly Dictionary<string, MethodInfo[]> s_methods = new Dictionary<string, MethodInfo[]>();
         static string s_pendingLevel;
+        static System.Threading.Thread s_mainThread;
 
         /// <summary>Called after a level is loaded with its name, to create the objects the scene holds.</summary>
         public static Action<string> sceneLoader;
@@ -28,6 +29,7 @@ namespace UnityEngine
         /// <summary>Clears every object (they count as destroyed, with no messages), the time and the input.</summary>
         public static void Reset()
         {
+            s_mainThread = System.Threading.Thread.CurrentThread;
             foreach (GameObject go in s_objects)
             {
                 go.m_destroyed = true;
@@ -63,6 +65,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            s_mainThread = System.Threading.Thread.CurrentThread;
             Time.Advance();
             Input.BeginFrame();
             foreach (Timer t in s_timers.ToArray())
@@ -113,6 +116,13 @@ namespace UnityEngine
         }
 
         internal static void LoadLevel(string name) { s_pendingLevel = name; }
+
+        /// <summary>As Unity, engine calls from another thread than the one running the frames (a System.Timers callback) throw.</summary>
+        internal static void CheckMainThread(string api)
+        {
+            if (s_mainThread != null && s_mainThread != System.Threading.Thread.CurrentThread)
+                throw new InvalidOperationException(api + " can only be called from the main thread.");
+        }
 
         static void LoadPendingLevel()
         {

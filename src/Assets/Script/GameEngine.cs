@@ -26,6 +26,7 @@ public class GameEngine : MonoBehaviour
     bool m_isOnJSAskCloseGameFromMFC = false;
     System.Timers.Timer m_addClientMoneyTimeoutTimer = new System.Timers.Timer(CLIENT_MONEY_CHANGE_TIMEOUT);
     bool m_canCloseGame = true;
+    bool m_isAddClientMoneyTimeout = false;
     bool m_readyCloseGame = false;
 
     bool m_isDevelopDebug = false;
@@ -96,7 +97,7 @@ public class GameEngine : MonoBehaviour
     {
         m_sCPUInfo = SystemInfo.processorType;
 
-        m_addClientMoneyTimeoutTimer.Elapsed += new ElapsedEventHandler(onAddClientMoneyTimeout);
+        m_addClientMoneyTimeoutTimer.Elapsed += (source, e) => m_isAddClientMoneyTimeout = true;
 
         StartCoroutine("waitGameConfig");
     }
@@ -826,6 +827,12 @@ public class GameEngine : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (m_isAddClientMoneyTimeout)
+        {
+            m_isAddClientMoneyTimeout = false;
+            onAddClientMoneyTimeout(null, null);
+        }
+
         lannelio.BroadcastConfigLoader.instance.UpdateConfig();
 
         if (m_isClientMoneyMode)

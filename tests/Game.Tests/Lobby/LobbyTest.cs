@@ -1,118 +1,105 @@
 using System;
-using System.Diagnostics;
-using System.Reflection;
-using System.Threading;
+using System.Collections.Generic;
+using System.IO;
 using lannelio;
 using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The lobby as the player runs it against the stand-in server: the boot, login and lobby scenes' objects that the code looks up.</summary>
+    /// <summary>The boot and lobby scenes' objects that GameEngine, JSCommandCode and TopViewModel look up.</summary>
     public abstract class LobbyTest : UnityTest
     {
-        protected const string USER = "alice";
-        protected const string PANEL = "Scene1/Camera/Anchor/Panel/";
-        const string UI = "TopframeContainer/UI Root (2D)/";
-        protected readonly GameServer m_server = new GameServer(0);
+        protected const string Bar = "TopframeContainer/UI Root (2D)/Camera/Anchor/Panel/";
+        protected const string Opt = "TopframeContainer/UI Root (2D)/Camera/Option_Anchor/Option_Panel/";
+        static readonly string s_config = Application.streamingAssetsPath + "/config.xml";
+        bool m_configChanged;
 
-        protected LobbyTest()
+        /// <summary>The top frame with the widgets its fields name, and the SoundManager its Start needs.</summary>
+        protected static TopViewModel TopFrame()
         {
-            m_server.Start();
-            PlayerLoop.sceneLoader = Scene;
-            CheckVersion.m_bCheckVersionSuccess = false;
-            Scene("Login");
-            Add<AudioSource>("SoundManager/soundAudioSource");
-            Add<AudioSource>("SoundManager/musicAudioSource");
-            Add<SoundManager>("SoundManager");
-            Add<GameEngine>("MainEntry");
+            if (GameObject.Find("SoundManager") == null)
+            {
+                Add<AudioSource>("SoundManager/soundAudioSource");
+                Add<AudioSource>("SoundManager/musicAudioSource");
+                Add<SoundManager>("SoundManager");
+            }
+            GameObject go = Obj("TopframeContainer/TopFrameViewModel");
+            go.SetActive(false);
+            var t = go.AddComponent<TopViewModel>();
+            t.View = Add<UIRoot>("TopframeContainer/UI Root (2D)");
+            t.MessageUIPanel = Add<UIPanel>(Bar + "Message");
+            t.MessageUILabel = Add<UILabel>(Bar + "Message/Label");
+            t.MessageUIConfirmButton = Add<UIButton>(Bar + "Message/Btn_Confirm");
+            t.MessageUIOKButton = Add<UIButton>(Bar + "Message/Btn_OK");
+            t.MessageUINOButton = Add<UIButton>(Bar + "Message/Btn_NO");
+            t.BroadcastUIPanel = Add<UIPanel>(Bar + "Broadcast");
+            t.BroadcastUILabel = Add<UILabel>(Bar + "Broadcast/Label");
+            t.OptionUIPanel = Add<UIPanel>(Opt.TrimEnd('/'));
+            t.OptionVersionText = Add<UILabel>(Opt + "Version");
+            t.OptionMusicVolumeBar = new UISprite[14];
+            t.OptionSoundVolumeBar = new UISprite[14];
+            for (int i = 0; i < 14; i++)
+            {
+                t.OptionMusicVolumeBar[i] = Add<UISprite>(Opt + "MusicBar" + i);
+                t.OptionSoundVolumeBar[i] = Add<UISprite>(Opt + "SoundBar" + i);
+            }
+            t.OptionMusicMuteOnBtn = Add<UIImageButton>(Opt + "Option_MusicMuteOn_Btn");
+            t.OptionMusicMuteOffBtn = Add<UIImageButton>(Opt + "Option_MusicMuteOff_Btn");
+            t.OptionSoundMuteOnBtn = Add<UIImageButton>(Opt + "Option_SoundMuteOn_Btn");
+            t.OptionSoundMuteOffBtn = Add<UIImageButton>(Opt + "Option_SoundMuteOff_Btn");
+            foreach (string b in new[] { "Exit", "MusicVolumeDown", "MusicVolumeUp", "SoundVolumeDown", "SoundVolumeUp" }) Obj(Opt + "Option_" + b + "_Btn");
+            foreach (string b in new[] { "X", "Option", "History", "Help", "Exit" }) Obj(Bar + "Bar_Menu/Bar_Menu_" + b + "Btn");
+            Obj(Bar + "Bar_MenuBtn");
+            Obj(Bar + "Bar_MoneyArea");
+            t.Bar_Menu = Obj(Bar + "Bar_Menu");
+            t.Bar_Lock = Obj(Bar + "Bar_Lock");
+            t.Bar_MoneyLabel = Add<UILabel>(Bar + "Bar_Money");
+            t.Bar_Currency = Add<UILabel>(Bar + "Bar_Currency");
+            t.Bar_Credit = Add<UILabel>(Bar + "Bar_Credit");
+            t.Bar_Point = Add<UILabel>(Bar + "Bar_Point");
+            go.SetActive(true);
+            return t;
+        }
+
+        /// <summary>"MainEntry": JSCommandCode first (its Update sends what the engine queued the frame before), MFCSendData if asked
+        /// (without it GameEngine.Close stops before MFCSendData.OnClose, which kills the process), GameEngine.</summary>
+        protected static GameEngine MainEntry(bool bridge = false)
+        {
             Add<JSCommandCode>("MainEntry");
-            Add<MFCSendData>("MainEntry");
+            if (bridge) Add<MFCSendData>("MainEntry");
+            return Add<GameEngine>("MainEntry");
+        }
+
+        /// <summary>config.xml as another build ships it (Debug 0, bundles on).</summary>
+        protected void Config(string from, string to)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, File.ReadAllText(s_config).Replace(from, to));
+            GameConfig_IG.instance.xml_file = new WWW("file://" + file);
+            File.Delete(file);
+            GameConfig_IG.instance.OnConfigLoaded();
+            m_configChanged = true;
+        }
+
+        /// <summary>The exceptions logged while the action runs.</summary>
+        protected static List<string> Exceptions(Action action)
+        {
+            var list = new List<string>();
+            Application.LogCallback cb = (text, stack, type) => { if (type == LogType.Exception) list.Add(text); };
+            Application.logMessageReceived += cb;
+            try { action(); }
+            finally { Application.logMessageReceived -= cb; }
+            return list;
         }
 
         public override void Dispose()
         {
-            PlayerLoop.sceneLoader = null;
+            GameEngine engine = GameEngine.Instance();
+            if (engine) engine.SetDebugMode(engine.IsDevelopDebug()); // stops its lobby-money timer
             base.Dispose();
-            m_server.Stop();
-        }
-
-        void Scene(string level)
-        {
-            GameObject container = Obj("TopframeContainer");
-            container.SetActive(false);
-            var top = Add<TopViewModel>("TopframeContainer/TopFrameViewModel");
-            top.View = Add<UIRoot>(UI.TrimEnd('/'));
-            foreach (string name in "MessageUIPanel MessageUILabel BroadcastUIPanel BroadcastUILabel OptionUIPanel Bar_MoneyLabel Bar_Currency Bar_Credit Bar_Point".Split(' '))
-            {
-                FieldInfo f = typeof(TopViewModel).GetField(name);
-                f.SetValue(top, Obj(UI + name).AddComponent(f.FieldType));
-            }
-            top.MessageUIConfirmButton = Add<UIButton>(UI + "MessageUIPanel/Msg_Confirm");
-            top.MessageUIOKButton = Add<UIButton>(UI + "MessageUIPanel/Msg_OK");
-            top.MessageUINOButton = Add<UIButton>(UI + "MessageUIPanel/Msg_NO");
-            top.Bar_Menu = Obj(UI + "Bar_Menu");
-            top.Bar_Lock = Obj(UI + "Bar_Lock");
-            container.SetActive(true);
-            if (level == "Login")
-            {
-                Add<UILabel>(PANEL + "InputUserID/Label");
-                Add<UIInput>(PANEL + "InputPasswd");
-                Add<LobbyLoginBtn>(PANEL + "LoginBtn");
-                Add<LoginStage>("Scene1");
-                Add<CheckVersion>("Scene1");
-                Add<IG_ErrorMessageUI>("Scene1/ErrorMessage").m_panel = Obj("Scene1/ErrorMessage/Panel");
-            }
-            else if (level == "Lobby")
-            {
-                Add<Camera>("Main Camera");
-                Add<AudioListener>("Main Camera");
-                Add<UILabel>("Lobby/UserName");
-                Add<LobbyUserNamePosition>("Lobby/UserName");
-                Add<UILabel>("Lobby/IG_TopBarPrefab/Credit/Number").text = "0";
-                Add<IG_NumberAnimation>("Lobby/IG_TopBarPrefab/Credit/Number");
-                Add<IG_TopBar>("Lobby/IG_TopBarPrefab");
-                Add<LobbyScore>("Lobby");
-                Add<LogoutBtn>("Lobby/LogoutBtn");
-            }
-        }
-
-        protected static TopViewModel Top { get { return TopViewModel.Instance(); } }
-
-        protected static string Credit { get { return Obj("Lobby/IG_TopBarPrefab/Credit/Number").GetComponent<UILabel>().text; } }
-
-        /// <summary>Runs frames in real time until done, a few seconds at most.</summary>
-        protected static void Until(Func<bool> done)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(watch.ElapsedMilliseconds < 5000, "timed out");
-                PlayerLoop.Frame();
-                Thread.Sleep(1);
-            }
-        }
-
-        /// <summary>Waits for the login button to open, then points the loaded config's login port at the test server.</summary>
-        protected void Ready()
-        {
-            Until(() => CheckVersion.m_bCheckVersionSuccess);
-            GameConfig_IG.instance.GetData().SelectSingleNode("/GameConfig/Server[@Name='Login']/Port").InnerText = m_server.l1Port.ToString();
-        }
-
-        protected void ClickLogin(string user)
-        {
-            Obj(PANEL + "InputUserID/Label").GetComponent<UILabel>().text = user;
-            Obj(PANEL + "InputPasswd").GetComponent<UIInput>().text = "pw";
-            Click(Obj(PANEL + "LoginBtn"));
-        }
-
-        protected void LogIn()
-        {
-            Ready();
-            ClickLogin(USER);
-            Until(() => Application.loadedLevelName == "Lobby");
-            Frames(2);
+            if (!m_configChanged) return;
+            GameConfig_IG.instance.xml_file = new WWW("file://" + s_config);
+            GameConfig_IG.instance.OnConfigLoaded();
         }
     }
 }

@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Lobby jobs against the stand-in server (gaps C1 J2-J5, J10, J13, J15; A J1, J5).</summary>
-    public class LoginTests : LobbyTest
+    public class LoginTests : LoginTest
     {
         // C1 J2: the button waits for the config; then LoginStage, LoginModel and ClientNetwork log in and the lobby loads.
         [Fact]
