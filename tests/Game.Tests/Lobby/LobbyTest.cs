@@ -81,17 +81,6 @@ namespace Game.Tests
             m_configChanged = true;
         }
 
-        /// <summary>The exceptions logged while the action runs.</summary>
-        protected static List<string> Exceptions(Action action)
-        {
-            var list = new List<string>();
-            Application.LogCallback cb = (text, stack, type) => { if (type == LogType.Exception) list.Add(text); };
-            Application.logMessageReceived += cb;
-            try { action(); }
-            finally { Application.logMessageReceived -= cb; }
-            return list;
-        }
-
         public override void Dispose()
         {
             GameEngine engine = GameEngine.Instance();

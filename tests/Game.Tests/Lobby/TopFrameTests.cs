@@ -82,10 +82,13 @@ namespace Game.Tests
                 GameObject menu = Obj(Bar + "Bar_MenuBtn");
                 Click(menu);
                 Assert.True(top.Bar_Menu.activeSelf);
-                Assert.Empty(Exceptions(() => Click(Obj(Bar + "Bar_Menu/Bar_Menu_HistoryBtn"))));
+                Errors.Clear();
+                Click(Obj(Bar + "Bar_Menu/Bar_Menu_HistoryBtn"));
+                Assert.Empty(Errors);
                 Assert.False(top.Bar_Menu.activeSelf);
                 Click(menu);
-                Assert.Empty(Exceptions(() => Click(Obj(Bar + "Bar_Menu/Bar_Menu_HelpBtn"))));
+                Click(Obj(Bar + "Bar_Menu/Bar_Menu_HelpBtn"));
+                Assert.Empty(Errors);
 
                 Click(menu);
                 Click(Obj(Bar + "Bar_Menu/Bar_Menu_OptionBtn"));
