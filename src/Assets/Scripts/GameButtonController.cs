@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using We5CsvReader;
 using SicBo3D;
-using SicBo3D.SicBo3DGameClient;
+using static SicBo3D.SicBo3DGameClient;
 
 
 public class GameButtonController : MonoBehaviour {

@@ -258,14 +258,14 @@ namespace Game.Tests
             var created = new List<GameStateBase>();
             mgr.createMethod = s =>
             {
-                GameStateBase state = s == GameState.GS_PLAY ? new PlayGameState() : (GameStateBase)new ExitGameState();
+                GameStateBase state = s == VELLAVEL.GameState.GS_PLAY ? new PlayGameState() : (GameStateBase)new ExitGameState();
                 created.Add(state);
                 return state;
             };
-            mgr.NextState = GameState.GS_PLAY;
+            mgr.NextState = VELLAVEL.GameState.GS_PLAY;
             for (int i = 0; i < 4; i++) mgr.Update();
             Assert.IsType<PlayGameState>(Assert.Single(created));
-            mgr.NextState = GameState.GS_EXIT;
+            mgr.NextState = VELLAVEL.GameState.GS_EXIT;
             mgr.Update();
             mgr.Update();
             Assert.IsType<ExitGameState>(created[1]);

@@ -86,6 +86,7 @@ public class DolphinSpinReelGroupCtrl : MonoBehaviour {
 		FeverTypeA,
 		FeverTypeB,
 		FeverTypeC,
+		None = FeverNone, Green = FeverTypeA, Blue = FeverTypeB, Red = FeverTypeC,
 	};
 
 	// Use this for initialization

@@ -1,0 +1,4 @@
+public enum iG01_JacPotSymbol
+{
+    BONUS = Dolphin_Protocol.GAME_SYMBOLID_CHEST,
+}

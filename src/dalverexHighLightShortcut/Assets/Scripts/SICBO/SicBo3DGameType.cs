@@ -1,0 +1,6 @@
+public enum SicBo3DGameType : uint
+{
+    GAME_BETTING = SicBo3DProtocol.SICBO_G2U_GAME_BETTING,
+    GAME_DRAWING = SicBo3DProtocol.SICBO_G2U_GAME_DRAWING,
+    GAME_RESULTING = SicBo3DProtocol.SICBO_G2U_GAME_RESULTING,
+}
