@@ -17,11 +17,13 @@ public class Connection
 		m_socket = socket;
 		this.handler = handler;
 		themes = new string[BaseUserProtocol.MAX_GAMES_PER_USER];
+		rooms = new GameRoom[BaseUserProtocol.MAX_GAMES_PER_USER];
 	}
 
 	public Func<Connection, Command, bool> handler { get; private set; }
 	public LoginPermissionData login { get; set; }
 	public string[] themes { get; private set; }
+	public GameRoom[] rooms { get; private set; }
 	public string userName { get { return (null == login) ? null : login.userName; } }
 
 	public void Run()

@@ -34,9 +34,6 @@ public class GameServer
 	Dictionary<string, Connection> m_transfers = new Dictionary<string, Connection>();
 	Dictionary<string, uint> m_themes = new Dictionary<string, uint>();
 
-	// a game command that arrived as REDIRECT_TO_GAME: user name, game index, command (it is echoed back as REDIRECT_FROM_GAME)
-	public event Action<string, uint, Command> OnGameCommand;
-
 	public GameServer(int l1Port)
 	{
 		m_wantedL1Port = l1Port;
@@ -85,6 +82,13 @@ public class GameServer
 			c.Send(command);
 			return true;
 		}
+	}
+
+	// a game's charge or pay: the base pushes the new credit
+	internal void AddMoney(string userName, int amount)
+	{
+		m_money[userName] = GetMoney(userName) + amount;
+		Push(userName, new Command((byte)BaseToUserCommandType.NOTIFY_MONEY_CHANGED, m_money[userName]));
 	}
 
 	// an operator line (USAGE); true once pushed to the logged-in user
@@ -301,6 +305,7 @@ public class GameServer
 			if (!permit.rejected)
 			{
 				c.themes[gameIndex] = null;
+				c.rooms[gameIndex] = null;
 			}
 			Command reply = new Command((byte)BaseToUserCommandType.PERMIT_LEAVE_GAME, permit);
 			reply.WriteObject(NoRefill());
@@ -313,11 +318,15 @@ public class GameServer
 			{
 				return false;
 			}
-			if (null != OnGameCommand)
+			GameRoom room = c.rooms[content.someIndex];
+			if (null == room)
 			{
-				OnGameCommand(c.userName, content.someIndex, content.packageCommand);
+				Log(string.Format("{0}: no game server plays {1}", c.userName, c.themes[content.someIndex]));
 			}
-			c.Send(RedirectCommand.OutputRedirectCommand((byte)BaseToUserCommandType.REDIRECT_FROM_GAME, content.someIndex, content.packageCommand));
+			else
+			{
+				room.OnCommand(content.packageCommand);
+			}
 		}
 		else if ((byte)BaseType.USER_LOGOUT == type)
 		{
@@ -373,12 +382,17 @@ public class GameServer
 		permit.WriteObject(new ThemeId(themeId));
 		permit.WriteString(themeName, StringType.NARROW);
 		permit.WriteString(themeName, StringType.WIDE);
+		c.Send(permit);
+		Log(string.Format("{0} joins {1}: {2}", c.userName, themeName, permitted ? index.ToString() : "refused"));
 		if (permitted)
 		{
 			c.themes[index] = themeName;
+			c.rooms[index] = GameRoom.Create(themeName);
+			if (null != c.rooms[index])
+			{
+				c.rooms[index].Join(this, c, (uint)index);
+			}
 		}
-		c.Send(permit);
-		Log(string.Format("{0} joins {1}: {2}", c.userName, themeName, permitted ? index.ToString() : "refused"));
 	}
 
 	ThemeInfo Theme(string themeName)
@@ -386,7 +400,8 @@ public class GameServer
 		uint themeId;
 		if (!m_themes.TryGetValue(themeName, out themeId))
 		{
-			m_themes[themeName] = themeId = (uint)m_themes.Count + 1;
+			GameRoom room = GameRoom.Create(themeName);
+			m_themes[themeName] = themeId = (null != room) ? room.themeId : (uint)m_themes.Count + 1;
 		}
 		Command layout = new Command();
 		layout.WriteObject(new ThemeId(themeId));

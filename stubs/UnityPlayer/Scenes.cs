@@ -2,7 +2,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Scenes
+// a game's scenes stand in a file of their own (DolphinScenes.cs, ...), each a part of this class
+public static partial class Scenes
 {
     const string TOP = "TopframeContainer/UI Root (2D)/Camera/";
     const string LOGIN = "Scene1/Camera/Anchor/Panel/";
@@ -19,9 +20,20 @@ public static class Scenes
             case "Login": Build(TopFrame, Login); break;
             case "Lobby": Build(TopFrame, Lobby); break;
             case "LoadingGame": Build(() => Add<LoadingBar>("LoadingBar")); break;
+            case "Dolphin_MG": Build(TopFrame, () => DolphinMainGame()); break;
+            case "Dolphin_BG": Build(TopFrame, () => DolphinBonusGame()); break;
+            case "Monkey3D": Build(TopFrame, () => Monkey3DScene()); break;
+            case "ThreeKingdomsMainGame": Build(TopFrame, () => ThreeKingdomsScene()); break;
+            case "GameFlow": Build(TopFrame, () => SicBoScene()); break;
             default: System.Console.WriteLine("player: not in this build, no objects"); break;
         }
     }
+
+    static partial void DolphinMainGame();
+    static partial void DolphinBonusGame();
+    static partial void Monkey3DScene();
+    static partial void ThreeKingdomsScene();
+    static partial void SicBoScene();
 
     // each part's objects are built inactive, their fields filled, then activated, so that Awake sees them
     static void Build(params System.Action[] parts)

@@ -12,11 +12,12 @@ public static class UnityPlayer
     static float s_waitUntil;
     static bool s_quit;
 
-    static void Main()
+    // the first scene is "MainEntry", or the one named, as the editor plays one scene
+    static void Main(string[] args)
     {
         PlayerLoop.sceneLoader = Scenes.Load;
         new Thread(ReadInput) { IsBackground = true }.Start();
-        Application.LoadLevel("MainEntry");
+        Application.LoadLevel(args.Length > 0 ? args[0] : "MainEntry");
         PlayerLoop.Frame();
         PlayerLoop.ApplicationFocus(true);
         Stopwatch clock = Stopwatch.StartNew();

@@ -95,6 +95,8 @@ public class Dolphin_MainGame : MonoBehaviour
         }
         else
         {
+            Dolphin.DolphinClient.Instance.m_userClient = new iG_LocalUserClient();
+            Dolphin_LocalSever.Instance.JoinLocalServer();
             Dolphin_Join_Send.Instance.init();
             Dolphin_GameData.m_bJoinLobbyComplete = true;
             m_bJoinLobbyComplete = true;

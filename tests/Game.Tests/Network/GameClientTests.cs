@@ -1,6 +1,6 @@
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Bralefen.Common;
+using Bralefen.Types;
 using Bralefen.User;
 using GameSpace;
 using Xunit;
@@ -34,34 +34,24 @@ namespace Game.Tests
 
 		readonly GameCalls m_game = new GameCalls();
 
-		static Command Bet()
-		{
-			var command = new Command(9);
-			command.WriteInt32(42);
-			return command;
-		}
-
 		[Fact]
-		public void GameClientJoinsTalksAndLeaves()
+		public void GameClientJoinsPlaysAndLeaves()
 		{
-			var atServer = new ConcurrentQueue<Command>();
-			m_server.OnGameCommand += (user, gameIndex, command) => atServer.Enqueue(command);
 			Connect(USER);
 			IGameClient game = m_client.CreateGameClient(m_game);
-			m_client.FindThemes("Dolphin");
+			m_client.FindThemes("IG_Dolphin");
 			Until(() => null != m_calls.themes, Step);
-			Assert.Equal("Dolphin_1", m_calls.themes[0].themeName);
+			Assert.Equal(new ThemeId(3206), m_calls.themes[0].themeId);
 
 			game.Join(m_calls.themes[0].themeName, GameDefine.RELEASE_VERSION);
-			Until(() => m_game.log.Contains("OnJoined"), Step);
-			game.SendCommand(Bet());
-			Until(() => 0 < m_game.commands.Count, Step);
-			Command sent;
-			Assert.True(atServer.TryDequeue(out sent));
-			Assert.Equal(9, sent.type);
-			Assert.Equal(42, sent.ReadInt32());
-			Assert.Equal(9, m_game.commands[0].type);
-			Assert.Equal(42, m_game.commands[0].ReadInt32());
+			Until(() => m_game.log.Contains("OnJoined") && 0 < m_game.commands.Count, Step);
+			Assert.Equal(Dolphin_Protocol.DOLPHIN_G2U_JOIN_LOBBY_COMPLETE, m_game.commands[0].type);
+			var spin = new Command((byte)Dolphin_Protocol.DOLPHIN_U2G_SPIN_REQ);
+			spin.WriteInt32(90);
+			spin.WriteInt32(9);
+			game.SendCommand(spin);
+			Until(() => 1 < m_game.commands.Count && GameServer.DEFAULT_MONEY - 90 == m_client.money, Step);
+			Assert.Equal(Dolphin_Protocol.DOLPHIN_G2U_SPIN_ACK, m_game.commands[1].type);
 
 			game.Leave();
 			Until(() => m_game.log.Contains("OnLeft"), Step);

@@ -172,6 +172,25 @@ public class Dolphin_LocalSever
         }
     }
 
+    public void JoinLocalServer()
+    {
+        iG01_ThemeSetting theme = new iG01_ThemeSetting();
+        theme.m_maxBet = 900;
+        theme.m_minLineBet = 1;
+        theme.m_maxLineBet = 100;
+        theme.m_vecLineBetRange = new List<short>() { 1, 2, 5, 10, 20, 50, 100 };
+        iG01_RecoverData recoverData = new iG01_RecoverData();
+        recoverData.m_mainReelFace = new List<int>() { 1, 2, 3, 4, 5, 6, 7, 9, 9, 1, 9, 3, 4, 9, 6 };
+
+        Command cmd = new Command((byte)Dolphin_Protocol.DOLPHIN_G2U_JOIN_LOBBY_COMPLETE);
+        cmd.WriteInt32(0);
+        cmd.WriteObject(theme);
+        cmd.WriteObject(new iG01_GameSetting());
+        cmd.WriteObject(recoverData);
+        cmd.WriteInt32(0);
+        m_cmdSender.SendToClientCommand(cmd);
+    }
+
     public void OnRecvClientCommand(Command cmd)
     {
         switch (cmd.type)

@@ -1,0 +1,43 @@
+// Stand-in for the Dolphin game server: the game's own Dolphin_LocalSever answers; the base charges the bet and pays the win.
+using System.Collections.Generic;
+using Bralefen.Common;
+
+public class DolphinRoom : GameRoom
+{
+	public override string gameName { get { return "IG_Dolphin"; } }
+	public override uint themeId { get { return 3206; } }
+
+	public override void OnJoin()
+	{
+		AskLocalServer(Dolphin_LocalSever.Instance.JoinLocalServer).ForEach(Send);
+	}
+
+	public override void OnCommand(Command command)
+	{
+		int bet = (Dolphin_Protocol.DOLPHIN_U2G_SPIN_REQ == command.type) ? command.ReadInt32() : 0;
+		command.ResetContentPosition();
+		if (bet > money)
+		{
+			Command failed = new Command((byte)Dolphin_Protocol.DOLPHIN_G2U_CHARGE_FAILED);
+			failed.WriteInt32(Dolphin_Protocol.CHARGE_FAILED_INSUFFICIENT_CREDIT);
+			failed.WriteInt32(bet - money);
+			failed.WriteInt32(0);
+			failed.WriteInt32(0);
+			Send(failed);
+			return;
+		}
+		foreach (Command reply in AskLocalServer(() => Dolphin_LocalSever.Instance.OnRecvClientCommand(command)))
+		{
+			if (Dolphin_Protocol.DOLPHIN_G2U_SPIN_ACK == reply.type)
+			{
+				for (int i = 0; i < 4; i++)
+				{
+					reply.ReadInt32();
+				}
+				AddMoney(reply.ReadInt32() - bet);
+				reply.ResetContentPosition();
+			}
+			Send(reply);
+		}
+	}
+}
