@@ -58,6 +58,12 @@ namespace Game.Tests
             UICamera.Notify(go, "OnClick", null);
         }
 
+        /// <summary>Offline (no lobby, the game's own local server) or online: iG_cmdSender decides it once, when the process first touches it.</summary>
+        protected static void LocalMode(bool local)
+        {
+            typeof(iG_cmdSender).GetField("m_bUseLocal", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(iG_cmdSender.Instance, local);
+        }
+
         protected static void Frames(int n) { for (int i = 0; i < n; i++) PlayerLoop.Frame(); }
     }
 }
