@@ -33,6 +33,7 @@ public class GameServer
 	Dictionary<string, Connection> m_users = new Dictionary<string, Connection>();
 	Dictionary<string, Connection> m_transfers = new Dictionary<string, Connection>();
 	Dictionary<string, uint> m_themes = new Dictionary<string, uint>();
+	UserModels m_userModels = new UserModels();
 
 	// a game command that arrived as REDIRECT_TO_GAME: user name, game index, command (it is echoed back as REDIRECT_FROM_GAME)
 	public event Action<string, uint, Command> OnGameCommand;
@@ -178,6 +179,7 @@ public class GameServer
 			if (null != c.userName && m_users.ContainsKey(c.userName) && c == m_users[c.userName])
 			{
 				m_users.Remove(c.userName);
+				m_userModels.OnLogout(c);
 			}
 		}
 	}
@@ -326,7 +328,7 @@ public class GameServer
 		}
 		else
 		{
-			return (byte)MessageToBaseType.USER_KEEPALIVE == type;
+			return (byte)MessageToBaseType.USER_KEEPALIVE == type || m_userModels.OnCommand(c, command);
 		}
 		return true;
 	}
@@ -350,6 +352,7 @@ public class GameServer
 		info.WriteObject(new UserStatus());
 		info.WriteObject(NoRefill());
 		c.Send(info);
+		m_userModels.OnLogin(c, new AccountId(m_accounts[name]));
 		Log(string.Format("{0} registers from {1}, money {2}", name, profile.name, credit.money));
 
 		Connection login;
