@@ -97,7 +97,7 @@ namespace Bralefen.User.Detail
         private List<ThemeInfo> m_themeListSnapshot = new List<ThemeInfo>();
         private SequenceCommandReceiver<ThemeInfo, EmptyType> m_themesReceiver = new SequenceCommandReceiver<ThemeInfo, EmptyType>();
         private GameClient[] m_gameClients = new GameClient[MAX_GAME_PER_USER];
-        private Queue<CommandEntry> m_commandQueue = new Queue<CommandEntry>();
+        private System.Collections.Concurrent.ConcurrentQueue<CommandEntry> m_commandQueue = new System.Collections.Concurrent.ConcurrentQueue<CommandEntry>();	// MailListModel's timers send from their own threads
         private Dictionary<ServiceType,ServiceClient> m_serviceClients = new Dictionary<ServiceType, ServiceClient>();
         private Dictionary<ServiceType, ServiceUserState> m_serviceUserState = new Dictionary<ServiceType, ServiceUserState>();
         private string m_urlParameters = string.Empty;
@@ -1176,12 +1176,12 @@ namespace Bralefen.User.Detail
         /// <returns>取り出されたエントリー</returns>
         private CommandEntry FetchCommandQueue()
         {
-            if ( 0 == m_commandQueue.Count )
+            CommandEntry command;
+            if ( !m_commandQueue.TryDequeue( out command ) )
             {
                 return null;
             }
 
-            CommandEntry command = m_commandQueue.Dequeue();
             return command;
         }
 

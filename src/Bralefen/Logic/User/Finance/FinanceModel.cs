@@ -308,6 +308,7 @@ namespace Bralefen.User.Finance
 					}
 
 					this.RemoveItemEvent(PageType.NOT_YET , 1 + (itemQueueIndex / 7));
+					itemQueueIndex--;	// the next item has moved into this place
 				}
 			}
 		}

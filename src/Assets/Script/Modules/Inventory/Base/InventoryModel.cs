@@ -195,7 +195,7 @@ namespace Bralefen.User.Inventory
 
 		public void RequestRecipe() {
 			m_requestKeeper.TryToRequestRecipe();
-			if(m_requestedRecipe) return;
+			if(m_requestedRecipe) { CallEvent(); return; }
 			m_requestedRecipe = true;
 			m_serviceClient.SendCommand(new Command((byte)InventoryUserToServiceCommandType.RECIPE_DATA));
 		}
@@ -230,7 +230,7 @@ namespace Bralefen.User.Inventory
 
 		public bool RequestVitemAttributesByRecipe(uint id) {
 			m_requestKeeper.TryToRequestVitemAttributesByRecipe();
-			if (m_requestedByRecipeAttributes.Contains(id)) return false;
+			if (m_requestedByRecipeAttributes.Contains(id)) { m_requestKeeper.TakeRequest(); return false; }
 
 			m_requestedByRecipeAttributes.Add(id);
 			m_serviceClient.SendCommand(new Command((byte)InventoryUserToServiceCommandType.VITEMS_DATA_BY_RECIPE, id));
