@@ -105,13 +105,13 @@ static class Program
 		bool failed = false;
 		login.OnFoundCentralStatusEvent += found =>
 		{
-			ConnectParameters found_ = new ConnectParameters();
-			found_.userName = found.username;
-			found_.password = found.password;
-			found_.checkKey = found.checkKey;
-			found_.ipEndpoint = new IPEndPoint(IPAddress.Parse(found.centralStatus.ip), found.centralStatus.port);
-			found_.initialGameName = GameDefine.GAME_NAME;
-			client.Connect(found_);
+			ConnectParameters connect = new ConnectParameters();
+			connect.userName = found.username;
+			connect.password = found.password;
+			connect.checkKey = found.checkKey;
+			connect.ipEndpoint = new IPEndPoint(IPAddress.Parse(found.centralStatus.ip), found.centralStatus.port);
+			connect.initialGameName = GameDefine.GAME_NAME;
+			client.Connect(connect);
 		};
 		login.OnAccessDeniedEvent += () => failed = true;
 		login.OnConnectFailedByGt1LoginEvent += () => failed = true;

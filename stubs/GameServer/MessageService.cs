@@ -69,12 +69,12 @@ public class MessageService
 		case GtMessageUserToServiceCommandType.GET_MAIL_CONTENT:
 		{
 			GtMailInfo mail = FindMail(player, command.ReadObject<IntData>().data);
-			MailContentInfo content = new MailContentInfo();
 			if (null == mail)
 			{
 				Result(player, false, MailSucessFailState.GETCONTENT_FAIL);
 				break;
 			}
+			MailContentInfo content = new MailContentInfo();
 			content.content = mail.content;
 			Send(player, GtMessageServiceToUserCommandType.SEND_MAIL_CONTENT, content);
 			break;

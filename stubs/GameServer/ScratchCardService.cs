@@ -1,5 +1,4 @@
 // Stand-in for the FINANCE service's scratch-card promotion: each user is dealt the cards of a small table and claims them in order.
-using System.Collections.Generic;
 using System.IO;
 using Bralefen.Common;
 using Bralefen.Protocols;
