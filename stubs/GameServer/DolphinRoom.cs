@@ -1,9 +1,10 @@
 // Stand-in for the Dolphin game server: the game's own Dolphin_LocalSever answers; the base charges the bet and pays the win.
-using System.Collections.Generic;
 using Bralefen.Common;
 
 public class DolphinRoom : GameRoom
 {
+	int m_win;
+
 	public override string gameName { get { return "IG_Dolphin"; } }
 	public override uint themeId { get { return 3206; } }
 
@@ -12,6 +13,7 @@ public class DolphinRoom : GameRoom
 		AskLocalServer(Dolphin_LocalSever.Instance.JoinLocalServer).ForEach(Send);
 	}
 
+	// the bet is charged before the SPIN_ACK, the win paid before the SPIN_SETTLE_ACK, as the game shows them
 	public override void OnCommand(Command command)
 	{
 		int bet = (Dolphin_Protocol.DOLPHIN_U2G_SPIN_REQ == command.type) ? command.ReadInt32() : 0;
@@ -34,8 +36,14 @@ public class DolphinRoom : GameRoom
 				{
 					reply.ReadInt32();
 				}
-				AddMoney(reply.ReadInt32() - bet);
+				m_win = reply.ReadInt32();
 				reply.ResetContentPosition();
+				AddMoney(-bet);
+			}
+			else if (Dolphin_Protocol.DOLPHIN_G2U_SPIN_SETTLE_ACK == reply.type && 0 < m_win)
+			{
+				AddMoney(m_win);
+				m_win = 0;
 			}
 			Send(reply);
 		}
