@@ -21,6 +21,9 @@ public abstract class GameRoom
 	public abstract void OnJoin();
 	public abstract void OnCommand(Command command);
 
+	// an operator line's value for the room's next round (e.g. where the next spin leads); false where the game takes none
+	public virtual bool Next(int value) { return false; }
+
 	protected string userName { get { return m_user.userName; } }
 	protected int money { get { return m_server.GetMoney(userName); } }
 

@@ -18,7 +18,7 @@ public class GameServer
 {
 	public const int DEFAULT_L1_PORT = 9300;
 	public const int DEFAULT_MONEY = 100000;
-	public const string USAGE = "usage: money <user> <balance> | add <user> <amount> | ticker <user> <gameId> <msgId> <text>";
+	public const string USAGE = "usage: money <user> <balance> | add <user> <amount> | ticker <user> <gameId> <msgId> <text> | next <user> <value> (the joined game's next round)";
 	const string HOST = "127.0.0.1";
 	const string CENTRAL_NAME = "GameTower2";
 	const byte REQUEST_TRANSFER_COMMAND = 17;	// LoginTransceiver's
@@ -122,6 +122,8 @@ public class GameServer
 				command.WriteUint32((uint)m_money[user]);
 				command.WriteInt32(value);
 				break;
+			case "next":
+				return Array.Exists(m_users[user].rooms, r => null != r && r.Next(value));
 			case "ticker":
 				command = new Command((byte)BaseToUserCommandType.BROADCAST_GAME_TICKER);
 				command.WriteInt32(value);

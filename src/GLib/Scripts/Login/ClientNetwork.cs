@@ -78,13 +78,10 @@ public class ClientNetwork : MonoBehaviour, IUserClientCallbacks
 		Application.LoadLevel(LOGIN_SCENE);
 	}
 
+	// the game has left already (its home button) or been left (the game server's shutdown)
 	public void OnReturnSelectGame()
 	{
-		if (m_gameClient != null)
-		{
-			m_gameClient.Leave();
-			m_gameClient = null;
-		}
+		m_gameClient = null;
 		Application.LoadLevel(LOBBY_SCENE);
 	}
 

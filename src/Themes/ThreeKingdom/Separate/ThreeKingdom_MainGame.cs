@@ -117,6 +117,8 @@ public class ThreeKingdom_MainGame : MonoBehaviour
 
 		if (iG_cmdSender.Instance.isLocalMode)
 		{
+			ThreeKingdom.ThreeKingdomClient.Instance.m_userClient = new iG_LocalUserClient();
+			ThreeKingdom_LocalSever.Instance.JoinLocalServer();
 			ThreeKingdom_GameData.m_bJoinLobbyComplete = true;
 
 			m_bJoinLobbyComplete = true;

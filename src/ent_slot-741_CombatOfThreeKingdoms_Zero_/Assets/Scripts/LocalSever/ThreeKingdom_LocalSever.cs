@@ -20,6 +20,28 @@ public class ThreeKingdom_LocalSever {
     }
 
     /// <summary>
+    /// Lobby参加完了: テーマ設定と状態復帰データを返す
+    /// </summary>
+    public void JoinLocalServer() {
+        iG01_ThemeSetting theme = new iG01_ThemeSetting();
+        theme.m_maxBet = 900;
+        theme.m_minLineBet = 1;
+        theme.m_maxLineBet = 100;
+        theme.m_minGate = 100;
+        theme.m_vecLineBetRange = new List<short>() { 1, 2, 5, 10, 20, 50, 100 };
+        iG01_RecoverData recoverData = new iG01_RecoverData();
+        recoverData.m_mainReelFace = new List<int>() { 1, 2, 3, 4, 5, 6, 7, 9, 9, 1, 9, 3, 4, 9, 6 };
+
+        Command command = new Command(ThreeKingdom_Protocol.TK_G2U_JOIN_LOBBY_COMPLETE);
+        command.WriteInt32(0);                  //エラーコード
+        command.WriteObject(theme);
+        command.WriteObject(new iG01_GameSetting());
+        command.WriteObject(recoverData);
+        command.WriteInt32(0);                  //Jackpot累積額
+        m_cmdSender.SendToClientCommand(command);
+    }
+
+    /// <summary>
     /// 送られてきた※command を確認して、
     /// 処理を行い、 新しくコマンドを作って
     /// クライアントにコマンドを返す
