@@ -98,6 +98,7 @@ public class Monkey3D_MainGame : MonoBehaviour
         if(iG_cmdSender.Instance.isLocalMode)
         {
             iG_cmdSender.Instance.setRecvFunc(OnCommand);
+            Monkey3D_Client.Instance.m_userClient = new iG_LocalUserClient();
             m_bJoinRoom = false;
             StartCoroutine(_delayToJoinLocal());
         }
@@ -242,7 +243,7 @@ public class Monkey3D_MainGame : MonoBehaviour
     /// <param name="command">Command.</param>
     public void OnCommand(Bralefen.Common.Command command)
     {
-        switch (command.type)
+        switch ((uint)command.type)
         {
             //加入大廳成功Ack
             case (uint)Monkey3D_Common.CommandID.JOIN_LOBBY_COMPLETE:

@@ -34,7 +34,10 @@ public class FightResourceManager : MonoBehaviour
 		EnemyFlash,
 		MonkeyFlash,
 		WinPanel,
-		Total
+		Total,
+
+		People0 = MonkeyStar1,
+		Petal0 = Star1,
 	}
 
 	GameObject m_UI = null;

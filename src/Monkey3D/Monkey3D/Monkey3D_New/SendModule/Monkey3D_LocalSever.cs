@@ -48,7 +48,7 @@ public class Monkey3D_LocalSever {
         iG04_ThemeInfo themeInfo = new iG04_ThemeInfo();
         themeInfo.m_iBetTime = BETTING_TIME;    //押注時間10s
         themeInfo.m_iMinGate = 0;
-        themeInfo.m_iMinGate = 300000;
+        themeInfo.m_iMaxGate = 300000;
         themeInfo.m_iMinBet = 0;
         themeInfo.m_iMaxBet = 0;
         themeInfo.m_iMainMinBet = 1;

@@ -217,6 +217,7 @@ namespace Monkey3D
             if (!m_bJoined) return;
 
             m_bLeaveGameBySelf = true;
+            m_bJoined = false;
 
             m_gameClient.Leave();
 
