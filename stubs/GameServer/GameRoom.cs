@@ -22,6 +22,8 @@ public abstract class GameRoom
 	public abstract void OnCommand(Command command);
 
 	protected string userName { get { return m_user.userName; } }
+	// false once the user has left the game (a room's timer stops then)
+	protected bool joined { get { return Array.IndexOf(m_user.rooms, this) >= 0; } }
 	protected int money { get { return m_server.GetMoney(userName); } }
 
 	protected void Send(Command command)
