@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
+using lannelio;
 using UnityEngine;
 using Xunit;
 
@@ -8,6 +13,43 @@ namespace Game.Tests
     /// <summary>The Monkey3D pieces that its betting and draw states drive (gaps E, J3, J4).</summary>
     public class Monkey3DTests : UnityTest
     {
+        public override void Dispose() { PlayerLoop.sceneLoader = null; base.Dispose(); }
+
+        /// <summary>The game's statics as a new process has them (its scene set them before).</summary>
+        internal static void ResetGame()
+        {
+            Monkey3D_GameData.m_bJoinLobbyComplete = false;
+            foreach (FieldInfo f in typeof(Monkey3D_Join_Recv).GetFields())
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(Monkey3D_Join_Recv.Instance, null);
+        }
+
+        /// <summary>The "Monkey3D" scene played alone, as the editor plays one scene: offline, against the game's local server.</summary>
+        internal static void Offline()
+        {
+            LocalMode(true);
+            ResetGame();
+            PlayerLoop.sceneLoader = Scenes.Load;
+            Application.LoadLevel("Monkey3D");
+            PlayerLoop.Run(2f);
+        }
+
+        // Offline: the player is iG_LocalUserClient; the local server's join and room answer come in, its round has begun so the game
+        // waits for the next one, which that server never starts; nothing throws.
+        [Fact]
+        public void Offline_JoinsTheLocalServerAndWaitsForTheNextRound()
+        {
+            Offline();
+            LanraLix_GlobalResource res = LanraLix_GlobalResource.Instance;
+            Assert.Equal(1, Monkey3D_MainGame.Instance.stu);
+            Assert.True(res.m_goWaitNextRound.activeSelf);
+            Assert.Equal("1", res.BetPanelMgr.m_txtRoomID.text);
+            Assert.Equal(iG_LocalUserClient.START_MONEY, Monkey3D.Monkey3D_Client.Instance.m_userClient.money);
+            Assert.True(Monkey3D_GameData.m_bWaitNextRound);
+            PlayerLoop.Run(20f);
+            Assert.Equal(1, Monkey3D_MainGame.Instance.stu);
+            Assert.Empty(Errors);
+        }
+
         [Fact]
         public void WheelSpinsStopsOnTheEnemySlotsThenFramesTheWin()
         {
@@ -136,6 +178,179 @@ namespace Game.Tests
             Assert.Equal(1f, lights[5].m_sptAlphaLight.alpha);
             Assert.True(PlayerLoop.RunUntil(() => flashed > 0, 1f));
             Assert.Equal(0f, lights[5].m_sptAlphaLight.alpha);
+        }
+    }
+
+    /// <summary>Monkey3D entered from the lobby against the stand-in server, whose room plays the game's server (gaps E, J1-J8).</summary>
+    public class Monkey3DGameTests : LoginTest
+    {
+        const string P = "UI Root/BetPanel/Panel/", CREDIT = "UI Root/TopBar/Credit/Number";
+        const string LOBBY_CREDIT = "UI Root (2D)/Camera/Anchor/Panel/LobbyScore/IG_TopBarPrefab/Credit/Number";
+
+        public Monkey3DGameTests()
+        {
+            LocalMode(false);
+            Monkey3DTests.ResetGame();
+        }
+
+        static Monkey3D_MainGame Main { get { return Monkey3D_MainGame.Instance; } }
+        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+        static void Press(string path) { Click(GameObject.Find(P + path)); }
+        int Money { get { return m_server.GetMoney(USER); } }
+        // the errors but the Windows lobby bridge's, which cannot load User32 here
+        IEnumerable<string> GameErrors { get { return Errors.Where(e => !e.Contains("User32")); } }
+
+        /// <summary>Runs frames in real time until done (the room's rounds and the lights run on the clock).</summary>
+        static void Wait(Func<bool> done, int seconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "timed out");
+                PlayerLoop.Frame();
+                Thread.Sleep(1);
+            }
+        }
+
+        /// <summary>Logs in and enters Monkey3D as the lobby's button does; `beforeRound` runs while it waits for the first round.</summary>
+        void Enter(Action beforeRound = null)
+        {
+            LogIn();
+            PlayerLoop.sceneLoader = Scenes.Load;
+            Application.LoadLevel("Monkey3D");
+            Wait(() => Main && Main.stu == 1, 5);
+            if (beforeRound != null) beforeRound();
+            Wait(() => Main.stu == 2 && GameObject.Find(P + "Areas/0"), 5);
+            Frames(2);
+        }
+
+        // J1-J5: the bets leave the credit, the room closes them, draws and pays bet × odds of the won areas; the states run
+        // Wait, Betting, Play, Result and the next round opens; Home returns to the lobby with the server's credit.
+        [Fact]
+        public void Round_BetsDrawPayAndNextRound()
+        {
+            Enter();
+            int before = Money;
+            Press("Areas/0");
+            Press("Areas/0");
+            Press("Bar/Unit");
+            Press("Areas/13");
+            Assert.Equal("20", Text(P + "Areas/0/Bet"));
+            Assert.Equal("100", Text(P + "Areas/13/Bet"));
+            Assert.Equal((before - 120).ToString("N0"), Text(CREDIT));
+            Press("Bar/Confirm");
+            var states = new List<int> { 2 };
+            Wait(() => { if (states.Last() != Main.stu) states.Add(Main.stu); return states.Count > 3 && Main.stu == 2; }, 40);
+            Assert.Equal(new[] { 2, 3, 4 }, states.Take(3));
+            Assert.Equal(2, states.Last());
+
+            iG04_PrizeInfo prize = Monkey3D_GameData.m_prizeInfo;
+            List<int> odds = Monkey3D_GameData.m_vecOddsList;
+            int win = (prize.m_vecPrizeItemList[0].m_cPrizePosition % 12 == 0 ? 2 * odds[0] : 0) + (prize.m_cBaccaratPrize == 0 ? 10 * odds[13] : 0);
+            Assert.Equal(win, Monkey3D_GameData.m_iTotalWin);
+            Assert.Equal(before + (win - 12) * 10, Money);
+            PlayerLoop.Run(1.5f);
+            Assert.Equal(Money.ToString("N0"), Text(CREDIT));
+            Click(GameObject.Find("UI Root/TopBar/HomeBtn"));
+            Wait(() => Application.loadedLevelName == "Lobby", 5);
+            Frames(3);
+            Assert.Equal(Money.ToString("N0"), Text(LOBBY_CREDIT));
+            Assert.False(GameErrors.Any(), string.Join("\n", GameErrors));
+        }
+
+        // J3: ReBet replays the last round's bets and Clear refunds them; an area takes at most its limit (main 300, tie the theme's
+        // draw maximum); a bet over the credit, or with a credit above the gate, is refused with its message.
+        [Fact]
+        public void Bets_RebetClearLimitsCreditAndGates()
+        {
+            Enter(() => LanraLix_GlobalResource.Instance.BetPanelMgr.m_betBtnMgr.m_vecReBetValue[3] = 5);
+            int before = Money;
+            Press("Bar/ReBet");
+            Assert.Equal("50", Text(P + "Areas/3/Bet"));
+            Assert.Equal((before - 50).ToString("N0"), Text(CREDIT));
+            Press("Bar/Clear");
+            Assert.Equal("0", Text(P + "Areas/3/Bet"));
+            Assert.Equal(before.ToString("N0"), Text(CREDIT));
+
+            Press("Bar/Unit");
+            Press("Bar/Unit");
+            Assert.Equal("x1000", Text(P + "Bar/Unit/Label"));
+            for (int i = 0; i < 4; i++)
+            {
+                Press("Areas/0");
+                Press("Areas/12");
+            }
+            Assert.Equal("3000", Text(P + "Areas/0/Bet"));
+            Assert.Equal("2000", Text(P + "Areas/12/Bet"));
+            Assert.Equal("5000", Text(P + "Bar/TotalBet"));
+
+            var client = Monkey3D.Monkey3D_Client.Instance;
+            m_server.Operate("money " + USER + " 5500");
+            Wait(() => client.m_userClient.money == 5500, 5);
+            Press("Areas/13");
+            Assert.Equal("0", Text(P + "Areas/13/Bet"));
+            Assert.Equal(GameErrorCode.instance.GetMsg((uint)GameErrorCode.ERRORID_COIN_NOT_ENOUGH), Top.MessageUILabel.text);
+            Click(Top.MessageUIConfirmButton.gameObject);
+            m_server.Operate("money " + USER + " 3000000");
+            Wait(() => client.m_userClient.money == 3000000, 5);
+            Press("Areas/13");
+            Assert.Equal("0", Text(P + "Areas/13/Bet"));
+            Assert.Equal(GameErrorCode.instance.GetMsg(GameErrorCode.JOINGAME_MONEY_IS_ABOVE_MAXIMUM), Top.MessageUILabel.text);
+            Assert.False(GameErrors.Any(), string.Join("\n", GameErrors));
+        }
+
+        // J7, J8, J6: Info shows and hides the rules; `add` reaches the game's credit and `money` the top frame; when the server goes
+        // quiet the watchdog says so and its confirm leaves for the lobby.
+        [Fact]
+        public void InfoMoneyPushesAndWatchdog()
+        {
+            Enter();
+            GameObject info = LanraLix_GlobalResource.Instance.InfoHnd.m_goInfo, btn = GameObject.Find("UI Root/TopBar/InfoBtn");
+            Click(btn);
+            Frames(1);
+            Assert.True(info.activeSelf);
+            Click(btn);
+            Frames(1);
+            Assert.False(info.activeSelf);
+
+            int before = Money;
+            m_server.Operate("add " + USER + " 500");
+            Wait(() => Text(CREDIT) == (before + 500).ToString("N0"), 5);
+            Click(Top.MessageUIConfirmButton.gameObject);
+            m_server.Operate("money " + USER + " 90000");
+            Wait(() => Top.Bar_MoneyLabel.text == "900.00", 5);
+
+            Assert.True(PlayerLoop.RunUntil(Top.IsShowMessageUI, 101f));
+            Assert.Contains("(9103) - TimeOut 100", Top.MessageUILabel.text);
+            Click(Top.MessageUIConfirmButton.gameObject);
+            Wait(() => Application.loadedLevelName == "Lobby", 5);
+            Frames(3);
+            Assert.Equal("90,000", Text(LOBBY_CREDIT));
+            Assert.False(GameErrors.Any(), string.Join("\n", GameErrors));
+        }
+
+        // J1: a join the room refuses shows the refusal's name, and its confirm returns to the lobby.
+        [Fact]
+        public void JoinRefused_ShowsWhyAndReturns()
+        {
+            LogIn();
+            PlayerLoop.sceneLoader = Scenes.Load;
+            Application.LoadLevel("Monkey3D");
+            Frames(1);
+            var lobby = new Bralefen.Common.Command((byte)Monkey3D_Protocol.MONKEY3D_G2U_JOIN_LOBBY_COMPLETE);
+            lobby.WriteInt32(0);
+            lobby.WriteObject(new iG04_ThemeInfo());
+            var refused = new Bralefen.Common.Command((byte)Monkey3D_Protocol.MONKEY3D_G2U_JOIN_ROOM_ACK);
+            refused.WriteInt8((sbyte)Monkey3D_Protocol.EM_PLAYER_JOINROOM_ERROR.PLAYER_JOINROOM_ROOM_IS_FULL);
+            foreach (var command in new[] { lobby, refused })
+            {
+                command.ResetContentPosition();
+                Monkey3D.Monkey3D_Client.Instance.OnCommand(command);
+            }
+            Frames(1);
+            Assert.Equal("PLAYER_JOINROOM_ROOM_IS_FULL", Top.MessageUILabel.text);
+            Click(Top.MessageUIConfirmButton.gameObject);
+            Wait(() => Application.loadedLevelName == "Lobby", 5);
         }
     }
 }

@@ -1,11 +1,16 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using Kind = FightGameFlow.ScheduleKind;
 
 namespace Game.Tests
 {
     /// <summary>The SicBo payout rule and chip flight that GameFlow and CreateChips use, and a fight effect script (gaps G, S8, F3).</summary>
     public class SicBoFightTests : UnityTest
     {
+        public override void Dispose() { PlayerLoop.sceneLoader = null; base.Dispose(); }
+
+        static GameObject Fight(string path) { return LanraLix_GlobalResource.Instance.FightMgr.m_panelFight.transform.Find(path).gameObject; }
         [Fact]
         public void DiceResultPaysEachKindOfBet()
         {
@@ -74,6 +79,57 @@ namespace Game.Tests
             flash.Stop();
             Frames(1);
             Assert.False(flash.IsPlay());
+        }
+
+        // F1: the VS shows the monkey and the slot's enemy; the hits alternate from the side the seed picks, two rounds each, then the
+        // winner's finish; each schedule's State_* run to their end, IsPlay turns false and the callback runs once, then Win plays.
+        [Fact]
+        public void Fight_AlternatesHitsThenTheWinnersFinish()
+        {
+            Monkey3DTests.Offline();
+            LanraLix_FightMgr mgr = LanraLix_GlobalResource.Instance.FightMgr;
+            FightGameFlow flow = mgr.m_fightHnd;
+            int done = 0;
+
+            mgr.showFight(4, 1, false, () => done++);
+            Assert.True(PlayerLoop.RunUntil(() => flow.m_PlayScheduleList.Count == 12, 20f));
+            Assert.True(Fight("VS").activeSelf && Fight("Left/Spider").activeSelf && !Fight("Left/Dragon").activeSelf && Fight("Right").activeSelf);
+            Assert.Equal(new[] { Kind.EnemyHit, Kind.EnemyNormal, Kind.MonkeyHit, Kind.Normal, Kind.EnemyHit, Kind.EnemyNormal, Kind.MonkeyHit, Kind.Normal,
+                Kind.EnemyHit, Kind.SpiderPoison, Kind.MonkeyGray, Kind.MonkeyLose }, flow.m_PlayScheduleList);
+            Assert.True(PlayerLoop.RunUntil(() => done > 0, 60f));
+            Assert.False(flow.IsPlay());
+            Assert.True(Fight("Poison").activeSelf && !Fight("Right").activeSelf && !Fight("WinPanel").activeSelf);
+            Assert.Equal(Color.gray, Fight("Right/Body").GetComponent<UISprite>().color);
+
+            mgr.fadeOut(null);
+            Assert.True(PlayerLoop.RunUntil(() => !flow.gameObject.activeSelf, 2f));
+            mgr.showFight(2, 2, true, () => done++);
+            Assert.True(PlayerLoop.RunUntil(() => flow.m_PlayScheduleList.Count == 12, 20f));
+            Assert.Equal(new[] { Kind.MonkeyHit, Kind.Normal, Kind.EnemyHit, Kind.EnemyNormal, Kind.MonkeyHit, Kind.Normal, Kind.EnemyHit, Kind.EnemyNormal,
+                Kind.MonkeyHit, Kind.StickMore, Kind.Gray, Kind.Lose }, flow.m_PlayScheduleList);
+            Assert.True(PlayerLoop.RunUntil(() => done > 1, 60f));
+            Assert.True(PlayerLoop.RunUntil(() => !flow.IsPlay(), 5f));
+            Assert.Equal(2, done);
+            Assert.True(Fight("WinPanel").activeSelf && !Fight("Left").activeSelf && Fight("StickPanel/Stick7").activeSelf);
+            Assert.Equal(Color.gray, Fight("Left/Dragon").GetComponent<UISprite>().color);
+            Assert.Empty(Errors);
+        }
+
+        // F2: a developer key plays its effect on the fight's objects: F3 lets the spider's poison grow and tint the monkey.
+        [Fact]
+        public void CheatKey_F3PlaysThePoison()
+        {
+            Monkey3DTests.Offline();
+            FightGameFlow flow = LanraLix_GlobalResource.Instance.FightMgr.m_fightHnd;
+            flow.gameObject.SetActive(true);
+            Assert.True(PlayerLoop.RunUntil(() => FightGameFlow.Instance() != null, 2f));
+            flow.gameObject.AddComponent<CheatKey>();
+            Input.Press(KeyCode.F3);
+            Assert.True(PlayerLoop.RunUntil(flow.IsPlay, 1f));
+            Assert.True(PlayerLoop.RunUntil(() => !flow.IsPlay(), 10f));
+            Assert.True(Fight("Poison").activeSelf);
+            Assert.Equal(Color.green, Fight("Right/Body").GetComponent<UISprite>().color);
+            Assert.Empty(Errors);
         }
     }
 }

@@ -140,7 +140,8 @@ public class FightGameFlow : MonoBehaviour {
         {
             m_SM.ClearAllGameFlow();
         }
-        FightResourceManager.Instance.GetUIGameObject(FightResourceManager.UIObjectList.Base).SetActive(false);
+        if (FightResourceManager.Instance != null)
+            FightResourceManager.Instance.GetUIGameObject(FightResourceManager.UIObjectList.Base).SetActive(false);
     }
     public State_Manager GetState_Manager()
     {
