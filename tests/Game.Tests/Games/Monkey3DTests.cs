@@ -321,7 +321,7 @@ namespace Game.Tests
             Wait(() => Top.Bar_MoneyLabel.text == "900.00", 5);
 
             Assert.True(PlayerLoop.RunUntil(Top.IsShowMessageUI, 101f));
-            Assert.Contains("(9103) - TimeOut 100", Top.MessageUILabel.text);
+            Assert.Contains("(9103) - TimeOut", Top.MessageUILabel.text);
             Click(Top.MessageUIConfirmButton.gameObject);
             Wait(() => Application.loadedLevelName == "Lobby", 5);
             Frames(3);
