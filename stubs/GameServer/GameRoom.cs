@@ -25,6 +25,8 @@ public abstract class GameRoom
 	public virtual bool Next(int value) { return false; }
 
 	protected string userName { get { return m_user.userName; } }
+	// false once the user has left the game (a room's timer stops then)
+	protected bool joined { get { return Array.IndexOf(m_user.rooms, this) >= 0; } }
 	protected int money { get { return m_server.GetMoney(userName); } }
 
 	protected void Send(Command command)
