@@ -24,6 +24,9 @@ namespace UnityEngine
         /// <summary>Called after a level is loaded with its name, to create the objects the scene holds.</summary>
         public static Action<string> sceneLoader;
         public static bool hasQuit { get; private set; }
+        /// <summary>The collider under the mouse, which the host sets; Unity sends it OnMouseEnter/Over/Exit, and OnMouseDown/Drag/Up with the left button.</summary>
+        public static GameObject mouseOver;
+        static GameObject s_mouseOver;
         internal static bool s_quitCancelled;
 
         /// <summary>Clears every object (they count as destroyed, with no messages), the time and the input.</summary>
@@ -41,6 +44,7 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_timers.Clear();
             s_pendingLevel = null;
+            mouseOver = s_mouseOver = null;
             hasQuit = false;
             Time.Reset();
             Input.Reset();
@@ -74,6 +78,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in all)
                 if (Live(mb) && !mb.m_started) { mb.m_started = true; Send(mb, "Start", null, false); }
             Pass(all, "FixedUpdate");
+            SendMouseEvents();
             Pass(all, "Update");
             foreach (InvokeEntry e in s_invokes.ToArray())
             {
@@ -97,6 +102,23 @@ namespace UnityEngine
             if (Application.s_quitRequested) FinishQuit();
             if (s_pendingLevel != null) LoadPendingLevel();
             Input.EndFrame();
+        }
+
+        static void SendMouseEvents()
+        {
+            Collider c = mouseOver ? mouseOver.GetComponent<Collider>() : null;
+            GameObject over = c != null && c.enabled && mouseOver.activeInHierarchy ? mouseOver : null;
+            if (over != s_mouseOver)
+            {
+                if (s_mouseOver) s_mouseOver.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+                s_mouseOver = over;
+                if (over) over.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+            }
+            if (!over) return;
+            if (Input.GetMouseButtonDown(0)) over.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+            else if (Input.GetMouseButton(0)) over.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+            over.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
+            if (Input.GetMouseButtonUp(0)) over.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
         }
 
         public static void ApplicationFocus(bool focus) { Broadcast("OnApplicationFocus", focus); }

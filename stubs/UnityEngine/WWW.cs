@@ -16,8 +16,11 @@ namespace UnityEngine
             if (url.StartsWith("http://") || url.StartsWith("https://")) { error = "Couldn't resolve host: there is no network"; return; }
             string path = url.StartsWith("file://") ? Uri.UnescapeDataString(url.Substring(7)) : url;
             try { m_bytes = File.ReadAllBytes(path); }
-            catch (Exception e) { error = "Couldn't open file " + path + ": " + e.Message; }
+            catch (Exception e) { if (!IsArtOrSound(path)) error = "Couldn't open file " + path + ": " + e.Message; }
         }
+
+        // missing art and sound read as blank placeholders, as Resources.Load gives them
+        static bool IsArtOrSound(string path) { return Array.IndexOf(new[] { ".png", ".jpg", ".ogg", ".wav", ".mp3" }, Path.GetExtension(path).ToLowerInvariant()) >= 0; }
 
         public WWW(string url, byte[] postData) : this(url) { }
         public WWW(string url, WWWForm form) : this(url) { }

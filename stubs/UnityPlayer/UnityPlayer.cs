@@ -76,6 +76,9 @@ public static class UnityPlayer
         UICamera.Notify(go, "OnPress", true);
         UICamera.Notify(go, "OnPress", false);
         UICamera.Notify(go, "OnClick", null);
+        PlayerLoop.mouseOver = go;
+        Input.Press(KeyCode.Mouse0);
+        s_waitUntil = Time.time + 0.05f;
     }
 
     // there is no screen: prints what the object at the path shows
