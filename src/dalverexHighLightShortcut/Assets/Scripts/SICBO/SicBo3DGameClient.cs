@@ -56,6 +56,12 @@ namespace SicBo3D
             joinRoom.m_vecBetID = vecBetID;
             joinRoom.m_vecBetAmount = vecBetAmount;
             sSendCommand(new Command(((byte)(dalverexMessageID.SICBO_ROLL_REQ)), joinRoom));
+            // offline GameFlow.AutoTest plays the server: the final bets are taken at once
+            if (m_gameClient == null && iG_cmdSender.Instance.isLocalMode && ClientState == 1 && TotalBet > 0)
+            {
+                SicBo_Roll_Ack = new SICBO_ROLL_ACK { m_uiRoundNo = RoundNo, m_iTotalBet = TotalBet, m_vecBetID = vecBetID, m_vecBetAmount = vecBetAmount, m_iClientState = ClientState };
+                isRollAck = true;
+            }
         }
 
         public static void SendMessage_ROLL_DICE_REQ(uint RoundNo, uint RollPower)
@@ -130,7 +136,43 @@ namespace SicBo3D
         //서버로부터 받은 데이터
         public void GetNetData(Command command)
         {
-
+            switch ((uint)command.type)
+            {
+                case SicBo3DProtocol.SICBO_G2U_JOIN_LOBBY_COMPLETE:
+                    SicBo_Join_Lobby_Compelete = command.ReadObject<SICBO_JOIN_LOBBY_COMPLETE>();
+                    break;
+                case SicBo3DProtocol.SICBO_G2U_JOIN_ROOM_ACK:
+                    SicBo_Join_Room_Ack = command.ReadObject<SICBO_JOIN_ROOM_ACK>();
+                    isJoinRoomAck = true;
+                    break;
+                case SicBo3DProtocol.SICBO_G2U_UPDATE_BET_STATE:
+                    SicBo_Update_Bet_Status = command.ReadObject<SICBO_UPDATE_BET_STATUS>();
+                    isUpdateBetStatus = true;
+                    break;
+                case SicBo3DProtocol.SICBO_G2U_ROLL_ACK:
+                    SicBo_Roll_Ack = command.ReadObject<SICBO_ROLL_ACK>();
+                    isRollAck = true;
+                    break;
+                case SicBo3DProtocol.SICBO_G2U_GAME_BETTING:
+                    m_BettingList.Add(command.ReadObject<SICBO_GAME_BETTING>());
+                    isBetting = true;
+                    break;
+                case SicBo3DProtocol.SICBO_G2U_GAME_PREPARE_DRAWING:
+                    m_PrepareDrawingList.Add(command.ReadObject<SICBO_GAME_PREPARE_DRAWING>());
+                    isBetting = false;
+                    isStopBetting = true;
+                    break;
+                case SicBo3DProtocol.SICBO_G2U_GAME_DRAWING:
+                    m_DrawingList.Add(command.ReadObject<SICBO_GAME_DRAWING>());
+                    isDrawing = true;
+                    break;
+                case SicBo3DProtocol.SICBO_G2U_GAME_RESULTING:
+                    SICBO_GAME_RESULTING resulting = command.ReadObject<SICBO_GAME_RESULTING>();
+                    ShowTotalWin = resulting.m_iTotalWin;
+                    m_ResultingList.Add(resulting);
+                    isResulting = true;
+                    break;
+            }
         }
 
         public void OnCommand(Command command)
