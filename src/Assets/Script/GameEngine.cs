@@ -197,6 +197,7 @@ public class GameEngine : MonoBehaviour
         int ret = -1;
         if (m_isClientMoneyMode == false)
         {
+            OnMoneyChanged(m_nowClientMoney + val);
             if (callbackFunc != null)
             {
                 callbackFunc(true, this.m_nowClientMoney, val);

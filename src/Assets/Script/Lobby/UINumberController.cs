@@ -131,6 +131,7 @@ public class UINumberController : MonoBehaviour {
 				mNumberSprite[i] = NumberObject[i].GetComponent<UISprite>() as UISprite;
 				if(mNumberSprite[i] != null && mSpriteNames.Count == 0)
 				{
+					foreach (UISpriteData sprite in mNumberSprite[i].atlas.spriteList) mSpriteNames.Add(sprite.name);
 				}
 			}
 		}
@@ -145,6 +146,7 @@ public class UINumberController : MonoBehaviour {
 				mYouWinNumberSprite[i] = YouWinNumberObject[i].GetComponent<UISprite>() as UISprite;
 				if(mYouWinNumberSprite[i] != null && mYouWinSpriteNames.Count == 0)
 				{
+					foreach (UISpriteData sprite in mYouWinNumberSprite[i].atlas.spriteList) mYouWinSpriteNames.Add(sprite.name);
 				}
 			}
 		}

@@ -352,6 +352,12 @@ public class GameFlow : MonoBehaviour
             GameEngine.Instance().SetCanCloseGame(true);
         }
 
+        if (iG_cmdSender.Instance.isLocalMode)
+        {
+            GameEngine.Instance().OnMoneyChanged(iG_LocalUserClient.START_MONEY);
+            TopViewModel.Instance().ShowHideTopFrame(true);
+        }
+
         //假跳框
         Game_Will_Start.Show();
         Game_Will_Start.gameObject.SendMessage("StartAnim");
@@ -385,7 +391,7 @@ public class GameFlow : MonoBehaviour
 
     void AutoTest()
     {
-        if (TopViewModel.Instance() != null)
+        if (iG_cmdSender.Instance.isLocalMode == false)
         {
             return;
         }
@@ -451,11 +457,10 @@ public class GameFlow : MonoBehaviour
                 SicBo3D.SicBo3DGameClient.SicBo_Join_Room_Ack.m_vecRollCount.Add(test_vecRollCount[i]);
             }
             UInt32[] vecOdds = {2,2,2,2,2,2,2,2,
-7,7,7,7,7,7,7,7,7,7,7,7,7,
+7,7,7,7,7,7,7,7,7,7,7,7,7,7,7,
 70,35,21,14,10,8,7,7,8,10,14,21,35,70,
 13,13,13,13,13,13,
-191,191,191,191,191,191,35,
-3,13
+191,191,191,191,191,191,35
                                 };
             SicBo3D.SicBo3DGameClient.SicBo_Join_Room_Ack.m_vecOdds.Clear();
 
@@ -506,6 +511,7 @@ public class GameFlow : MonoBehaviour
             #region
             isWaiting = true;
             m_Draw = false;
+            SicBo3D.SicBo3DGameClient.m_BettingList.Add(SicBo3D.SicBo3DGameClient.SicBo_Game_Betting);
             ShowLog("Net Data Add Status1");
             #endregion
         }
@@ -551,6 +557,7 @@ public class GameFlow : MonoBehaviour
                 //Game_Prepare_Drawing
                 SicBo3D.SicBo3DGameClient.SicBo_Game_Prepare_Drawing.m_bIsRollPlayer = false;
                 SicBo3D.SicBo3DGameClient.SicBo_Game_Prepare_Drawing.m_wsRollPlayerName = string.Empty;
+                SicBo3D.SicBo3DGameClient.m_PrepareDrawingList.Add(SicBo3D.SicBo3DGameClient.SicBo_Game_Prepare_Drawing);
                 #endregion
                 fCountTime = 1;
                 TestModalStatus++;
@@ -570,17 +577,31 @@ public class GameFlow : MonoBehaviour
             SicBo3D.SicBo3DGameClient.SicBo_Game_Drawing.m_uiDice = 355;
             SicBo3D.SicBo3DGameClient.SicBo_Game_Drawing.m_uiPathID = 9;
             SicBo3D.SicBo3DGameClient.SicBo_Game_Drawing.m_uiRollPower = 0;
+            SicBo3D.SicBo3DGameClient.m_DrawingList.Add(SicBo3D.SicBo3DGameClient.SicBo_Game_Drawing);
             #endregion
             ShowLog("Net Data Add Status4");
         }
         else if (TestModalStatus == 4)
         {
-            fCountTime = 8;
+            fCountTime = 13;
             TestModalStatus++;
 
             SicBo3D.SicBo3DGameClient.isResulting = true;
 
-            SicBo3D.SicBo3DGameClient.SicBo_Game_Resulting.m_iTotalWin = 0;
+            uint Dice = SicBo3D.SicBo3DGameClient.SicBo_Game_Drawing.m_uiDice;
+            uint TotalWin = 0;
+            for (int i = 0; i < 50; i++)
+            {
+                uint Rate = (uint)GameResultCheck.Check((int)Dice / 100, (int)Dice / 10 % 10, (int)Dice % 10, i);
+                if (Rate > 0)
+                {
+                    TotalWin += playerBet[i] * ((SicBo3D.SicBo3DGameClient.SicBo_Join_Room_Ack.m_vecOdds[i] - 1) * Rate + 1);
+                }
+            }
+            SicBo3D.SicBo3DGameClient.SicBo_Game_Resulting.m_iTotalWin = TotalWin;
+            SicBo3D.SicBo3DGameClient.ShowTotalWin = TotalWin;
+            SicBo3D.SicBo3DGameClient.m_ResultingList.Add(SicBo3D.SicBo3DGameClient.SicBo_Game_Resulting);
+            GameEngine.Instance().addClientMoney((int)TotalWin, null);
             ShowLog("Net Data Add Status5");
         }
         else if (TestModalStatus == 6)
@@ -1599,6 +1620,8 @@ public class GameFlow : MonoBehaviour
     }
     void Update()
     {
+        AutoTest();
+
 		//底下為測試調金額用
 		if(m_bSetMoneyRatio == true)
 		{
