@@ -18,8 +18,8 @@ public static partial class Scenes
         Dolphin_MainGame game = Add<Dolphin_MainGame>(DMG + "Game");
         Dolphin_GlobalResource res = Add<Dolphin_GlobalResource>(DMG + "Game");
         res.YouWinHnd = youWin;
-        res.TopBar = DolphinTopBar(DMG + "TopBar");
-        res.SlotBar = DolphinSlotBar(DMG + "SlotBar");
+        res.TopBar = GameTopBar(DMG + "TopBar");
+        res.SlotBar = GameSlotBar(DMG + "SlotBar", 5, 10, 20, 50);
 
         res.SpinReelCtrl = Add<DolphinSpinReelGroupCtrl>(DMG + "Reels");
         res.SpinReelCtrl.goReelGroupData = new GameObject[DCELLS];
@@ -106,7 +106,7 @@ public static partial class Scenes
         Dolphin_YouWinHnd youWin = DolphinYouWin(DBG + "YouWin");
         Dolphin_BonusCtrl bonus = Add<Dolphin_BonusCtrl>(DBG + "Game");
         bonus.m_youWinHnd = youWin;
-        bonus.m_topBar = DolphinTopBar(DBG + "TopBar");
+        bonus.m_topBar = GameTopBar(DBG + "TopBar");
         Add<UISprite>(DBG + "Black");
         bonus.m_tweenBK = Add<TweenAlpha>(DBG + "Black");
         bonus.m_goBonusStart = Obj(DBG + "BonusStart");
@@ -227,51 +227,11 @@ public static partial class Scenes
 
     static IG_NumberAnimation DolphinNumber(string path) { return Label(path, "0").gameObject.AddComponent<IG_NumberAnimation>(); }
 
-    static T DolphinButton<T>(string path) where T : Component
-    {
-        Add<UIButton>(path);
-        return Add<T>(path);
-    }
-
     static Dolphin_YouWinHnd DolphinYouWin(string path)
     {
         Dolphin_YouWinHnd youWin = Add<Dolphin_YouWinHnd>(path);
         youWin.m_objWord = Obj(path + "/Word");
         youWin.m_numAniWin = DolphinNumber(path + "/Win");
         return youWin;
-    }
-
-    static IG_TopBar DolphinTopBar(string path)
-    {
-        IG_TopBar bar = Add<IG_TopBar>(path);
-        DolphinNumber(path + "/Credit/Number");
-        DolphinButton<IG_TopBarHomeBtn>(path + "/HomeBtn");
-        DolphinButton<IG_TopBarInfoBtn>(path + "/InfoBtn");
-        DolphinButton<IG_TopBarSpeakerBtn>(path + "/Speaker/OnBtn");
-        DolphinButton<IG_TopBarSpeakerBtn>(path + "/Speaker/OffBtn");
-        return bar;
-    }
-
-    static IG_SlotBar DolphinSlotBar(string path)
-    {
-        string s = path + "/";
-        IG_SlotBar bar = Add<IG_SlotBar>(path);
-        Label(s + "Play/Label", "1");
-        Label(s + "TotalPlay/Label", "9");
-        DolphinNumber(s + "Win/Label");
-        DolphinButton<IG_SlotBarNegativeBtn>(s + "Play/Negative");
-        DolphinButton<IG_SlotBarPositiveBtn>(s + "Play/Positive");
-        DolphinButton<IG_SlotBarSpinBtn>(s + "SpinBtn");
-        DolphinButton<IG_SlotBarStartBtn>(s + "StartBtn");
-        DolphinButton<IG_SlotBarAutoSpinBtn>(s + "AutoSpinBtn");
-        Label(s + "AutoSpinBtn/Label", "");
-        DolphinButton<IG_SlotBarTakeBtn>(s + "TakeBtn");
-        int[] spins = { 5, 10, 20, 50 };
-        for (int i = 0; i < spins.Length; i++)
-        {
-            Add<IG_SlotBarSpinNumBtn>(s + "AutoSpinPanel/Spin" + (i + 1) + "Btn").m_iSpinNumber = spins[i];
-            Label(s + "AutoSpinPanel/Spin" + (i + 1) + "Btn/Label", "");
-        }
-        return bar;
     }
 }

@@ -174,4 +174,46 @@ public static partial class Scenes
         label.text = text;
         return label;
     }
+
+    // a button as the slot games' prefabs hold it: NGUI's UIButton and the script it calls
+    static T GameButton<T>(string path) where T : Component
+    {
+        Add<UIButton>(path);
+        return Add<T>(path);
+    }
+
+    // the IG_TopBar prefab of the slot games' scenes
+    static IG_TopBar GameTopBar(string path)
+    {
+        IG_TopBar bar = Add<IG_TopBar>(path);
+        Label(path + "/Credit/Number", "0").gameObject.AddComponent<IG_NumberAnimation>();
+        GameButton<IG_TopBarHomeBtn>(path + "/HomeBtn");
+        GameButton<IG_TopBarInfoBtn>(path + "/InfoBtn");
+        GameButton<IG_TopBarSpeakerBtn>(path + "/Speaker/OnBtn");
+        GameButton<IG_TopBarSpeakerBtn>(path + "/Speaker/OffBtn");
+        return bar;
+    }
+
+    // the IG_SlotBar prefab of the slot games' scenes; spins: what its auto-spin panel's buttons count
+    static IG_SlotBar GameSlotBar(string path, params int[] spins)
+    {
+        string s = path + "/";
+        IG_SlotBar bar = Add<IG_SlotBar>(path);
+        Label(s + "Play/Label", "");
+        Label(s + "TotalPlay/Label", "");
+        Label(s + "Win/Label", "0").gameObject.AddComponent<IG_NumberAnimation>();
+        GameButton<IG_SlotBarNegativeBtn>(s + "Play/Negative");
+        GameButton<IG_SlotBarPositiveBtn>(s + "Play/Positive");
+        GameButton<IG_SlotBarSpinBtn>(s + "SpinBtn");
+        GameButton<IG_SlotBarStartBtn>(s + "StartBtn");
+        GameButton<IG_SlotBarAutoSpinBtn>(s + "AutoSpinBtn");
+        Label(s + "AutoSpinBtn/Label", "");
+        GameButton<IG_SlotBarTakeBtn>(s + "TakeBtn");
+        for (int i = 0; i < spins.Length; i++)
+        {
+            Add<IG_SlotBarSpinNumBtn>(s + "AutoSpinPanel/Spin" + (i + 1) + "Btn").m_iSpinNumber = spins[i];
+            Label(s + "AutoSpinPanel/Spin" + (i + 1) + "Btn/Label", "");
+        }
+        return bar;
+    }
 }

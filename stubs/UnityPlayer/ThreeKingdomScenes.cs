@@ -11,8 +11,8 @@ public static partial class Scenes
     {
         if (GameObject.Find("SoundManager") == null) SoundManager();
         var res = Add<ThreeKingdom_GlobalResource>("ThreeKingdom");
-        res.TopBar = TKTopBar(TK + "TopBar/");
-        res.SlotBar = TKSlotBar(TK + "SlotBar/");
+        res.TopBar = GameTopBar(TK + "TopBar");
+        res.SlotBar = GameSlotBar(TK + "SlotBar", 5, 10, 15, 20);
         res.SndMgr = Add<ThreeKingdom_SoundMgr>("ThreeKingdom");
         res.SndMgr.acMain_LienSnd = new List<AudioClip>(new AudioClip[10]);
         res.SpinReelCtrl = Add<TKSpinReelGroupCtrl>(TK + "Reels");
@@ -66,13 +66,13 @@ public static partial class Scenes
         res.InfoHnd = Add<TKInfoCtrl>(TK + "Info");
         res.InfoHnd.m_goInfo = Obj(TK + "Info/Panel");
         res.InfoHnd.m_vecGoPage = new List<GameObject> { Obj(TK + "Info/Panel/Page1") };
-        TKButton<TKInfoBtn>(TK + "Info/Panel/CloseBtn").m_Info = res.InfoHnd.m_goInfo;
+        GameButton<TKInfoBtn>(TK + "Info/Panel/CloseBtn").m_Info = res.InfoHnd.m_goInfo;
 
         res.CheatKeyHnd = Add<ThreeKingdom_CheatKeyHnd>(TK + "Cheat");
         res.CheatKeyHnd.m_cheatPanel = Add<IG_CheatPanel>(TK + "Cheat/CheatPanel");
-        TKButton<IG_CheatBtn>(TK + "Cheat/CheatPanel/CheatBtn");
+        GameButton<IG_CheatBtn>(TK + "Cheat/CheatPanel/CheatBtn");
         Obj(TK + "Cheat/CheatPanel/CheatBtn/MenuBg");
-        TKButton<IG_CheatItemBtn>(TK + "Cheat/CheatPanel/CheatBtn/Item");
+        GameButton<IG_CheatItemBtn>(TK + "Cheat/CheatPanel/CheatBtn/Item");
         Label(TK + "Cheat/CheatPanel/CheatBtn/Item/Label", "");
 
         var main = Add<ThreeKingdom_MainGame>("ThreeKingdom");
@@ -113,42 +113,6 @@ public static partial class Scenes
         bonus.m_BonusLifeCtrl.m_LifeInfo = new UISprite[3];
         for (int i = 0; i < 3; i++) bonus.m_BonusLifeCtrl.m_LifeInfo[i] = Add<UISprite>(p + "Life/Life" + i);
         return Obj(p.TrimEnd('/'));
-    }
-
-    static IG_TopBar TKTopBar(string p)
-    {
-        Label(p + "Credit/Number", "0").gameObject.AddComponent<IG_NumberAnimation>();
-        TKButton<IG_TopBarHomeBtn>(p + "HomeBtn");
-        TKButton<IG_TopBarInfoBtn>(p + "InfoBtn");
-        TKButton<IG_TopBarSpeakerBtn>(p + "Speaker/OnBtn");
-        TKButton<IG_TopBarSpeakerBtn>(p + "Speaker/OffBtn");
-        return Add<IG_TopBar>(p.TrimEnd('/'));
-    }
-
-    static IG_SlotBar TKSlotBar(string p)
-    {
-        Label(p + "Play/Label", "");
-        Label(p + "TotalPlay/Label", "");
-        Label(p + "Win/Label", "0").gameObject.AddComponent<IG_NumberAnimation>();
-        TKButton<IG_SlotBarNegativeBtn>(p + "Play/Negative");
-        TKButton<IG_SlotBarPositiveBtn>(p + "Play/Positive");
-        TKButton<IG_SlotBarSpinBtn>(p + "SpinBtn");
-        TKButton<IG_SlotBarStartBtn>(p + "StartBtn");
-        TKButton<IG_SlotBarAutoSpinBtn>(p + "AutoSpinBtn");
-        Label(p + "AutoSpinBtn/Label", "");
-        TKButton<IG_SlotBarTakeBtn>(p + "TakeBtn");
-        for (int i = 1; i <= 4; i++)
-        {
-            TKButton<IG_SlotBarSpinNumBtn>(p + "AutoSpinPanel/Spin" + i + "Btn").m_iSpinNumber = i * 5;
-            Label(p + "AutoSpinPanel/Spin" + i + "Btn/Label", "");
-        }
-        return Add<IG_SlotBar>(p.TrimEnd('/'));
-    }
-
-    static T TKButton<T>(string path) where T : Component
-    {
-        Add<UIButton>(path);
-        return Add<T>(path);
     }
 
     // an effect that the scene holds hidden until the game shows it
