@@ -20,12 +20,7 @@ public class DolphinRoom : GameRoom
 		command.ResetContentPosition();
 		if (bet > money)
 		{
-			Command failed = new Command((byte)Dolphin_Protocol.DOLPHIN_G2U_CHARGE_FAILED);
-			failed.WriteInt32(Dolphin_Protocol.CHARGE_FAILED_INSUFFICIENT_CREDIT);
-			failed.WriteInt32(bet - money);
-			failed.WriteInt32(0);
-			failed.WriteInt32(0);
-			Send(failed);
+			Send(Reply(Dolphin_Protocol.DOLPHIN_G2U_CHARGE_FAILED, Dolphin_Protocol.CHARGE_FAILED_INSUFFICIENT_CREDIT, bet - money, 0, 0));
 			return;
 		}
 		foreach (Command reply in AskLocalServer(() => Dolphin_LocalSever.Instance.OnRecvClientCommand(command)))

@@ -45,6 +45,17 @@ public abstract class GameRoom
 		m_server.Log(gameName + ": " + text);
 	}
 
+	// a game command of Int32 values, as the slot games' answers are
+	protected static Command Reply(int type, params int[] values)
+	{
+		Command reply = new Command((byte)type);
+		foreach (int value in values)
+		{
+			reply.WriteInt32(value);
+		}
+		return reply;
+	}
+
 	// hands a command to the game's own offline server and returns what it answers through iG_cmdSender
 	protected static List<Command> AskLocalServer(Action ask)
 	{

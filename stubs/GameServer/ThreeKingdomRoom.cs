@@ -123,14 +123,4 @@ public class ThreeKingdomRoom : GameRoom
 		}
 		m_win = 0;
 	}
-
-	static Command Reply(int type, params int[] values)
-	{
-		Command reply = new Command((byte)type);
-		foreach (int value in values)
-		{
-			reply.WriteInt32(value);
-		}
-		return reply;
-	}
 }
