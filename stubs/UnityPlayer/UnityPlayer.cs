@@ -51,12 +51,13 @@ public static class UnityPlayer
             switch (w[0])
             {
                 case "click": Click(rest); break;
+                case "press": Press(rest); break;
                 case "type": Type(rest); break;
                 case "show": Show(rest); break;
                 case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
                 case "wait": s_waitUntil = Time.time + float.Parse(rest, CultureInfo.InvariantCulture); break;
                 case "quit": s_quit = true; break;
-                default: Console.WriteLine("player: lines are click <path>, type <path> <text>, show <path>, key <KeyCode>, wait <seconds>, quit"); break;
+                default: Console.WriteLine("player: lines are click <path>, press <path>, type <path> <text>, show <path>, key <KeyCode>, wait <seconds>, quit"); break;
             }
         }
         catch (Exception e)
@@ -65,20 +66,32 @@ public static class UnityPlayer
         }
     }
 
-    static void Click(string path)
+    static GameObject Find(string path)
     {
         GameObject go = GameObject.Find(path);
-        if (go == null)
-        {
-            Console.WriteLine("player: no active object " + path);
-            return;
-        }
+        if (go == null) Console.WriteLine("player: no active object " + path);
+        return go;
+    }
+
+    static void Click(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null) return;
         UICamera.Notify(go, "OnPress", true);
         UICamera.Notify(go, "OnPress", false);
         UICamera.Notify(go, "OnClick", null);
         PlayerLoop.mouseOver = go;
         Input.Press(KeyCode.Mouse0);
         s_waitUntil = Time.time + 0.05f;
+    }
+
+    // a button held down: OnPress(true) and the mouse over it, nothing else until the next line
+    static void Press(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null) return;
+        UICamera.Notify(go, "OnPress", true);
+        PlayerLoop.mouseOver = go;
     }
 
     // there is no screen: prints what the object at the path shows
