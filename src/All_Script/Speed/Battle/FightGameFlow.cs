@@ -235,7 +235,7 @@ public class FightGameFlow : MonoBehaviour {
             m_SM.AddState(m_State_EnableScript1);
 
             m_State_ScaleScript = (State_Scale)Work.AddComponent("State_Scale");
-            m_State_ScaleScript.SetInitialData(FightResourceManager.Instance.GetUIGameObject(FightResourceManager.UIObjectList.Petal0 + i), NormalFight_Curve, 1.0f);
+            m_State_ScaleScript.SetInitialData(FightResourceManager.Instance.GetUIGameObject(FightResourceManager.UIObjectList.People0 + i), NormalFight_Curve, 1.0f);
             m_State_FadeInScript = (State_FadeIn)Work.AddComponent("State_FadeIn");
             m_State_FadeInScript.SetInitialData(FightResourceManager.Instance.GetUIGameObject(FightResourceManager.UIObjectList.MonkeyFlash), NormalFight_Curve);
 
@@ -449,7 +449,6 @@ public class FightGameFlow : MonoBehaviour {
         m_State_SoundScript.SetInitialData(State_Sound.eSoundKind.MonkeyHit);
         m_State_MoveScript.SetInitialData(FightResourceManager.Instance.GetUIGameObject(FightResourceManager.UIObjectList.Monkey), HitEnemyMove_Curve, -100.0f, true);
         m_State_EnableScript.SetInitialData(FightResourceManager.Instance.GetUIGameObject(FightResourceManager.UIObjectList.EnemyCollision), true, string.Empty);
-        m_SM.AddState(m_State_EnableScript);
         m_State_FadeInScript.SetInitialData(FightResourceManager.Instance.GetUIGameObject(FightResourceManager.UIObjectList.EnemyCollision), HitCollision_Curve);
 
         m_State_MoveScript1.SetInitialData(FightResourceManager.Instance.GetUIGameObject(FightResourceManager.UIObjectList.Monkey), HitEnemyBack_Curve, -100.0f, true);
@@ -464,6 +463,7 @@ public class FightGameFlow : MonoBehaviour {
         m_SM.AddState(m_State_SoundScript);
         m_SM.AddState(m_State_HitInitScript);
         m_SM.AddState(m_State_MoveScript);
+        m_SM.AddState(m_State_EnableScript);
         m_SM.AddState(m_State_MultiScript);
         m_SM.AddState(m_State_HitInitScript);
         m_SM.AddState(m_State_EnableScript1);
