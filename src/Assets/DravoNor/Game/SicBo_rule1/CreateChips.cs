@@ -243,7 +243,11 @@ public class CreateChips : MonoBehaviour {
 					break;
 				}
 			}
-			ChipsListOther[num][j].SetActive(false);
+			if (IsPoolChip(ChipsListOther[num][j])) {
+				ChipsListOther[num][j].SetActive(false);
+			} else {
+				Destroy(ChipsListOther[num][j]);
+			}
 		}
 		ChipsListOther[num].Clear();
 		NowOffectOthers = 0;
@@ -268,7 +272,11 @@ public class CreateChips : MonoBehaviour {
 	public void ClearAllOthers() {
 		for (int i = 0; i < PointSize; i++) {
 			for (int j = 0; j < ChipsListOther[i].Count; j++) {
-				ChipsListOther[i][j].SetActive(false);
+				if (IsPoolChip(ChipsListOther[i][j])) {
+					ChipsListOther[i][j].SetActive(false);
+				} else {
+					Destroy(ChipsListOther[i][j]);
+				}
 			}
 			ChipsListOther[i].Clear();
 		}
@@ -360,6 +368,14 @@ public class CreateChips : MonoBehaviour {
 	}
 	public void SetTagActive(bool signal) {
 		Tip.SetActive(signal);
+	}
+	private bool IsPoolChip(GameObject go) {
+		for (int i = 0; i < ChipKind; i++) {
+			if (ChipPool[i] != null && ChipPool[i].Contains(go)) {
+				return true;
+			}
+		}
+		return false;
 	}
 	public void AddLobbyMoney(int money, int BetID, int playBet) {
 		LobbyMoneyAdd += money;
