@@ -67,7 +67,13 @@ public class FlashTool : ControlToolBase
 
     public override void Stop()
     {
-        m_StopTime = 0.0f;
+        m_CountTime = 0.0f;
+        m_StopCountTime = 0.0f;
+        if (m_UISprite != null)
+        {
+            m_UISprite.alpha = 0.0f;
+        }
+        m_bPlay = false;
     }
     
     
