@@ -134,7 +134,7 @@ public class LanraLix_BonusNumHnd : MonoBehaviour {
 			m_iBonusRandom = int.Parse(strRandNum.Substring(1 , size) + strRandNum.Substring(0 , 1));
 		}
 		else {
-			m_iBonusRandom = int.Parse(strRandNum.Substring(0 , size-1) + strRandNum.Substring(0 , 1));
+			m_iBonusRandom = int.Parse(strRandNum.Substring(0 , Mathf.Max(size - 1 , 0)) + strRandNum.Substring(0 , 1));
 		}
 	}
 }
