@@ -222,6 +222,8 @@ public class LanraLix_FightMgr : MonoBehaviour
 
     void _onFadeOutOK()
     {
+        if (m_callback != null)
+        { m_callback(); }
         this.clear();
     }
 }
