@@ -173,8 +173,9 @@ public class UINumberController : MonoBehaviour {
 		
 		if(TopViewModel.Instance() == null)
 		{
-			if(SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
+			if(GG == true || SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
 				return;
+			GG = true;
 		}
 		else
 		{
@@ -322,12 +323,11 @@ public class UINumberController : MonoBehaviour {
 				int.TryParse(str,out nNum);
 				
 				int nIndex = NumberSpriteMaxSize - strBigWinShowNum.Length;
-				if(mNumberSprite[i] != null)
+				if(mNumberSprite[nIndex + i] != null)
 				{
 					mNumberSprite[nIndex + i].spriteName = mSpriteNames[nNum];
 					mNumberSprite[nIndex + i].MakePixelPerfect();
-					if(i >= NumberSpriteMaxSize - strBigWinShowNum.Length)
-						NumberObject[i].SetActive(true);
+					NumberObject[nIndex + i].SetActive(true);
 				}
 			}
 			strBigWinShowNum = string.Empty;
@@ -361,7 +361,7 @@ public class UINumberController : MonoBehaviour {
 				
 				int nIndex = MegaWinSpriteMaxSize - strMegaWinShowNum.Length;
 				
-				if(mMegaWinNumberSprite[i] != null)
+				if(mMegaWinNumberSprite[nIndex + i] != null)
 				{
 					mMegaWinNumberSprite[nIndex + i].spriteName = mSpriteNames[nNum];
 					mMegaWinNumberSprite[nIndex + i].MakePixelPerfect();

@@ -16,8 +16,9 @@ public class UITableLimitsController : MonoBehaviour {
 
 		if(TopViewModel.Instance() == null)
 		{
-			if(SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
+			if(GG == true || SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
 				return;
+			GG = true;
 		}
 		else
 		{
