@@ -435,7 +435,7 @@ namespace Bralefen.User.Inventory
 
 		private void ReplyChestVitemData(ReplyChestVitemInfo reply)
 		{
-			if (reply.vitems.Count == 0) return;
+			if (reply.vitems.Count == 0) { CallEvent(); return; }
 
 			if (!m_vitems.ContainsKey(reply.accountId)) {
 				m_vitems[reply.accountId] = new List<VitemData>();
@@ -683,6 +683,7 @@ namespace Bralefen.User.Inventory
 			var request = m_requestKeeper.TakeRequest();
 			switch(request) {
 			case RequestKeeper.Request.VITEMS:
+			case RequestKeeper.Request.CHEST_VITEMS:
 				OnVitemReceived();
 				break;
 
