@@ -335,7 +335,7 @@ public class GameButtonController : MonoBehaviour {
 		DebugConsole.Log ("SetUpDateReBetValue");
 		GameObject oGameFlow = GameObject.Find("GameFlow");
 		GameFlow gameflow = oGameFlow.GetComponent("GameFlow") as GameFlow;
-		if(!gameflow.WorkInBetting())
+		if(!gameflow.WorkInBetting() && isSuccess)
 		{
 			DebugConsole.Log("SetLuckMoneyByLobby SetUpDateReBetValue");
 			gameflow.SetLuckMoneyByLobby(true);

@@ -101,7 +101,7 @@ public class CreateChips : MonoBehaviour {
 	private void SetUpDateBetValue(bool isSuccess, int currentMoney, int addMoney) {
 		GameObject go = GameObject.Find("GameFlow");
 		GameFlow gf = go != null ? go.GetComponent("GameFlow") as GameFlow : null;
-		if (gf != null && !gf.WorkInBetting()) {
+		if (gf != null && !gf.WorkInBetting() && isSuccess) {
 			DebugConsole.Log("SetLuckMoneyByLobby gameflow.WorkInBetting");
 			gf.SetLuckMoneyByLobby(true);
 			DebugConsole.Log("AddLabbyMoney Success but workstatus not in betting");
