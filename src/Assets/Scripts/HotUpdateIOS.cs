@@ -106,6 +106,9 @@ public class LobbyLoading : MonoBehaviour {
             // Load the level into the game
             Application.LoadLevel("Lobby");
 
+            // Wait until the level load has run before releasing the bundle
+            yield return null;
+
             // Free the memory from the AssetBundle as we no longer need it
             bundle.Unload(false);
         }
