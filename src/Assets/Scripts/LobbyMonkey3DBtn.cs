@@ -95,6 +95,8 @@ public class LobbyMonkey3DBtn : MonoBehaviour {
         if (m_Monkey3D_Download.error != null)
         {
             Debug.LogError(m_Monkey3D_Download.error);
+            m_bDownloadFile = false;
+            GameApp.m_bGameDownloading  = false;
         }
         else
         {
