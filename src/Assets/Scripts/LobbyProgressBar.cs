@@ -61,6 +61,13 @@ public class LobbyProgressBar : MonoBehaviour {
         m_WWW = new WWW(m_sDownloadUrl);
         // Wait for download to complete
         yield return m_WWW;
+        if (!string.IsNullOrEmpty(m_WWW.error))
+        {
+            m_sError = m_WWW.error;
+            TopViewModel.Instance().ShowMessageUI(TopViewModel.MessageUI_Priority.Critical, TopViewModel.MessageUI_BtnType.YesNo, m_sError, Quit);
+            m_bStartDownload = false;
+            yield break;
+        }
         string sFilePath = Application.persistentDataPath + "/LanroTia_Update.apk";
         File.WriteAllBytes(sFilePath, m_WWW.bytes);
         // call customize wingding class
