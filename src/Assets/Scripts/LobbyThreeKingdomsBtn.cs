@@ -94,6 +94,8 @@ public class LobbyThreeKingdomsBtn : MonoBehaviour {
         if (m_Threekingdoms_Download.error != null)
         {
             Debug.LogError(m_Threekingdoms_Download.error);
+            m_bDownloadFile = false;
+            GameApp.m_bGameDownloading  = false;
         }
         else
         {
