@@ -244,6 +244,13 @@ namespace Game.Tests
             Frames(3);
             Assert.Equal(new[] { "Alice", " won 5000 credits in Dolphin!" }, shown.ConvertAll(s => s.ShowString));
             Assert.Equal(new Color(1f, 1f, 0f), shown[0].color);
+
+            // plain text may stand before a colour
+            shown.Clear();
+            top.AddBroadcastMessage("Big win: <font color='#FF0000'>Eve</font>");
+            Frames(1);
+            Assert.Equal(new[] { "Big win: ", "Eve" }, shown.ConvertAll(s => s.ShowString));
+            Assert.Equal(new Color(1f, 0f, 0f), shown[1].color);
         }
 
         // C2 J14, C1 J30: set up as a caller would, the manager creates and runs PlayGameState; GS_EXIT shuts it down and

@@ -403,6 +403,15 @@ public class TopViewModel : MonoBehaviour
 					GUIShowForLabel gUIShowForLabel = new GUIShowForLabel();
 					gUIShowForLabel.ShowString = array2[1];
 					string text2 = array2[0];
+					int colorStart = text2.IndexOf('[');
+					if (colorStart > 0)
+					{
+						GUIShowForLabel prefixLabel = new GUIShowForLabel();
+						prefixLabel.ShowString = text2.Substring(0, colorStart);
+						prefixLabel.color = new UnityEngine.Color(255f, 255f, 255f);
+						listShowTable.Add(prefixLabel);
+						text2 = text2.Substring(colorStart);
+					}
 					string text3 = text2.Substring(1, 2);
 					string text4 = text2.Substring(3, 2);
 					string text5 = text2.Substring(5, 2);
