@@ -408,7 +408,7 @@ public class LanraLix_StateBetting : MonoBehaviour
             iBetIndex != 12 ? theme.m_iBaccaratMaxBet :
             theme.getDrawMaxBet();
 
-        if (iBtnBetVal == iMaxBet)
+        if (iMaxBet > 0 && iBtnBetVal == iMaxBet)
         {
             m_bBetLock = false;
             return;
@@ -584,6 +584,7 @@ public class LanraLix_StateBetting : MonoBehaviour
                 BetPanel.m_betBtnMgr.setAllStatus(LanraLix_BetBtnHnd.Status.CAN_CLICK);
 
                 m_bConfirm = false;
+                m_bBetLock = false;
             }
             else
             {
