@@ -107,7 +107,11 @@ namespace Game.Tests
 			Assert.Equal("GM", box.mailList[11].senderName);
 
 			string read = null;
+			bool failed = false;
 			box.OnUpdateMailContentEvent += (index, content) => read = content.content;
+			box.OnGetContentFailEvent += () => failed = true;
+			bob.messageClient.GetMailContent(-5);	// no such mail: refused, and the next request still goes
+			Run(() => failed);
 			bob.messageClient.GetMailContent(box.mailList[0].mailIndex);
 			Run(() => null != read);
 			Assert.Equal("text 11", read);

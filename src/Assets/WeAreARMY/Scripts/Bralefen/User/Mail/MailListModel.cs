@@ -304,7 +304,11 @@ namespace Bralefen.User.Message
         {
             string[] potions = content.Split( ',' );
             string webType = potions[0];
-            int typeIndex = webType.Length;
+            int typeIndex;
+            if( !int.TryParse( webType.Trim(), out typeIndex ) )
+            {
+                return string.Empty;
+            }
 
             if( typeIndex < (int)MailContentType.ALIVE_PRIZE_NO_NEED_LOC || typeIndex > (int)MailContentType.ALIVE_PRIZE_NEED_LOC )
             {
@@ -493,6 +497,7 @@ namespace Bralefen.User.Message
             }
             else
             {
+                m_nowDeleteIndex = -1;
                 if( OnDeleteMailFailEvent != null )
                 {
                     OnDeleteMailFailEvent();
@@ -530,6 +535,7 @@ namespace Bralefen.User.Message
                 case MailSucessFailState.GETLIST_FAIL:
                     break;
                 case MailSucessFailState.GETCONTENT_FAIL:
+                    m_nowRequestContentIndex = -1;
                     if( OnGetContentFailEvent != null )
                     {
                         OnGetContentFailEvent();
