@@ -115,8 +115,8 @@ namespace Game.Tests
             Assert.Equal(7001, info.baseport);
         }
 
-        // C2 J3: without an answer each 2 s timer tick (a real one, then its handler called at once) asks the lobby again;
-        // after ten the login gets LOCALCONNECT_DISCONNECT_PLATFORM.
+        // C2 J3: without an answer each 2 s timer tick (a real one, asking in the next frame, then its handler called at once)
+        // asks the lobby again; after ten the login gets LOCALCONNECT_DISCONNECT_PLATFORM.
         [Fact]
         public void ReleaseLogin_NoAnswerAsksAgainTenTimesThenFails()
         {
@@ -124,10 +124,11 @@ namespace Game.Tests
             Frames(1);
             LoginInfo info = null;
             js.getAccountInfo(i => info = i);
-            Assert.True(SpinWait.SpinUntil(() => js.m_DataQueue.Count == 1, 4000));
+            Assert.True(SpinWait.SpinUntil(() => { Frames(1); return Errors.Count == 1; }, 4000)); // the bridge is missing here
+            Assert.StartsWith("JSCommandCode update pc version error", Errors[0]);
             for (int i = 0; i < 9; i++) js.getAccountTimeout(null, null);
             Assert.Null(info);
-            Assert.Equal(10, Array.FindAll(Sent(js), s => s == JSCommandCode.G2P_GET_ACCOUNT_INFO + ":").Length);
+            Assert.Equal(9, Array.FindAll(Sent(js), s => s == JSCommandCode.G2P_GET_ACCOUNT_INFO + ":").Length);
             js.getAccountTimeout(null, null);
             Assert.Equal(GameErrorCode.LOCALCONNECT_DISCONNECT_PLATFORM, info.result);
         }

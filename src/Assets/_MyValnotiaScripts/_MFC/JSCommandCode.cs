@@ -82,6 +82,7 @@ public class JSCommandCode : MonoBehaviour
 
     private System.Timers.Timer getAccountTimer = new System.Timers.Timer(2000);
     private int getAccountRetry = 0;
+    private volatile bool getAccountTimedOut = false;
     public delegate void JSCmdEventLoginInfoDelegate(LoginInfo accountInfo);
     public event JSCmdEventLoginInfoDelegate cb_getLoginInfoEvent;
 
@@ -109,7 +110,7 @@ public class JSCommandCode : MonoBehaviour
     }
     void Start()
     {
-        getAccountTimer.Elapsed += new ElapsedEventHandler(getAccountTimeout);
+        getAccountTimer.Elapsed += new ElapsedEventHandler(onAccountTimerElapsed);
 
     }
 
@@ -144,8 +145,18 @@ public class JSCommandCode : MonoBehaviour
         }
     }
 
+    private void onAccountTimerElapsed(System.Object source, ElapsedEventArgs e)
+    {
+        getAccountTimedOut = true;
+    }
+
     void Update()
     {
+        if (getAccountTimedOut)
+        {
+            getAccountTimedOut = false;
+            getAccountTimeout(null, null);
+        }
         if (Application.isWebPlayer)
         {
             if (isJsConnect)
