@@ -710,7 +710,8 @@ public class Dolphin_BonusCtrl : MonoBehaviour {
 	public void onReconnectNotify()
 	{
 		trace( "斷線重連CB (onReconnectNotify): now state = "+m_iStu );
-		m_iStu = BonusState.INIT;
+		if( m_iStu != BonusState.WAIT_JOIN_COMPLETE ) m_iBefStu = m_iStu;
+		m_iStu = BonusState.WAIT_JOIN_COMPLETE;
 		Dolphin_GameData.m_bJoinLobbyComplete = false;
 		ClientNetwork.Instance.RegistGameClient(DolphinClient.Instance, 3206, "IG_Dolphin");
 	}
