@@ -73,7 +73,7 @@ namespace Bralefen.User.Finance
         public void GetObjectData(SerializationInfo info)
 		{
 			info.AddValue<string>(() => this.email);
-			info.AddValue<SerializationInfo>(() => info);
+			info.AddValue<ScratchCardInfo>(() => this.info);
 			info.AddValue<ScratchCardPrize>(() => this.prize);
 		}
 
