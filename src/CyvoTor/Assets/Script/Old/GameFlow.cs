@@ -980,6 +980,7 @@ public class GameFlow : MonoBehaviour
                     isBetting = SicBo3D.SicBo3DGameClient.isBetting;
 
                     isClickDecisionBetting = false;
+                    isDecisionBetting = false;
 
                     AutoConfirm = false;
 
