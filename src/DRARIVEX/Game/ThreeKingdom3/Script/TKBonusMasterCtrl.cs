@@ -189,6 +189,7 @@ public class TKBonusMasterCtrl : MonoBehaviour {
 	public void init() {
 		m_MasterActionType = (int)enumActionType.Running;
 		m_WaitChangeActionType = (int)enumActionType.None;
+		m_SpriteCounter = 0;
 	}
 	
 	public void setHitNormal() {
