@@ -135,6 +135,7 @@ namespace Bralefen
 			else
 			{
 				m_buffer.Position = p;
+				m_buffer.SetLength(p);
 				SendPiece(false);
 				AddFirstItemInPiece(item);
 			}
@@ -225,6 +226,7 @@ namespace Bralefen
 				else
 				{
 					m_buffer.Position = p;
+					m_buffer.SetLength(p);
 				}
 
 				m_buffer.Seek(m_skipedLength, SeekOrigin.Begin);
@@ -238,6 +240,9 @@ namespace Bralefen
 
 				m_itemCount = 0;
 				m_writtenLength = 0;
+
+				m_buffer.Seek(0, SeekOrigin.Begin);
+				m_buffer.SetLength(0);
 
 				if (needSendEmptyPiece)
 				{
@@ -279,6 +284,9 @@ namespace Bralefen
 			Serializer.Serialize(m_buffer, m_extends);
 
 			m_sendCommand(new Command(m_sendingCommand, m_buffer.ToArray()));
+
+			m_buffer.Seek(0, SeekOrigin.Begin);
+			m_buffer.SetLength(0);
 		}
 
 		#endregion
