@@ -205,9 +205,7 @@ public class DolphinSpinReelGroupCtrl : MonoBehaviour {
 			if (bGameFlag) {
 				bStartMainSpinFlag = false;
 			}
-		}
-
-		if (bEntryFeverRealSpin) {
+		} else if (bEntryFeverRealSpin) {
 			for (int loop = 0; loop < goReelGroupData.Length; loop++) {
 				BaseSingleReelCtrl BaseScript = (BaseSingleReelCtrl) goReelGroupData[loop].GetComponent ("BaseSingleReelCtrl");
 				BaseScript.UpdateProcess ();
