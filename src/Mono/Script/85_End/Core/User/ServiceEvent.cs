@@ -26,7 +26,7 @@ namespace Bralefen.User
 		{
 			this.serviceEventType = serviceEventType;
 			this.type = type;
-			this.buffer = new MemoryStream( stream.GetBuffer() );
+			this.buffer = new MemoryStream( stream.ToArray() );
 		}
 
 		public void GetObjectData( SerializationInfo info )
