@@ -74,15 +74,20 @@ public class CSVData
 
 	~CSVData()
 	{
-		CSVData.currentUnit.parentRef = null;
-		CSVData.currentUnit._Data = null;
-		CSVData.currentUnit = null;
+		if (CSVData.currentUnit != null && CSVData.currentUnit.parentRef == this)
+		{
+			CSVData.currentUnit.parentRef = null;
+			CSVData.currentUnit._Data = null;
+		}
 		foreach (ArrayList arrayList in this._Data.Values)
 		{
 			arrayList.Clear();
 		}
 		this._Data.Clear();
-		this.headerList.Clear();
+		if (this.headerList != null)
+		{
+			this.headerList.Clear();
+		}
 		this.headerList = null;
 	}
 
