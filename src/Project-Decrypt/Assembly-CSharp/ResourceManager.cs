@@ -183,12 +183,21 @@ public class ResourceManager : MonoBehaviour
 		else if (ResourceManager.CurrentMode == ResourceManager.ResourceMode.AssetBundleMode)
 		{
 			ResFileList resFileList2 = this.resourceFileList[resListName];
-			for (int j = 0; j < resFileList2.list.Length; j++)
-			{
-				ResourceManager.LoadResource<UnityEngine.Object>(resListName, resFileList2.list[j]);
-			}
 			resFileList2.finishedCount = 0;
 			resFileList2.finished = false;
+			for (int j = 0; j < resFileList2.list.Length; j++)
+			{
+				WWWUnit existingUnit = DownloadMgr.Instance.getAssetBundleUnit(resFileList2.list[j]);
+				if (existingUnit != null && existingUnit.IsDone)
+				{
+					resFileList2.finishedCount++;
+				}
+				ResourceManager.LoadResource<UnityEngine.Object>(resListName, resFileList2.list[j]);
+			}
+			if (resFileList2.finishedCount >= resFileList2.list.Length)
+			{
+				resFileList2.finished = true;
+			}
 		}
 	}
 
