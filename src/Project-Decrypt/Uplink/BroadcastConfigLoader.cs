@@ -210,17 +210,14 @@ namespace lannelio
 					this.m_WaitLoadingTarget.Remove(xml_file);
 					xml_file.Dispose();
 					GameEngine.Instance().OnBroadcast(broadcastGameItem.getMsg(gameTicker.m_iMsgID, gameTicker.m_sMsg), gameTicker.m_iGameID, gameTicker.m_iMsgID, gameTicker.m_sMsg);
-					if (this.mList.Count != 0)
-					{
-						this.getMsg(this.mList[0]);
-						this.mList.RemoveAt(0);
-					}
+					this._processQueue();
 				}
 				catch (Exception)
 				{
 					DebugConsole.LogError("broadcast xml parse fail");
 					this.m_WaitLoadingTarget.Remove(xml_file);
 					xml_file.Dispose();
+					this._processQueue();
 				}
 			}
 			else
@@ -230,6 +227,17 @@ namespace lannelio
 				this.m_Configs.Add(gameTicker.m_iGameID, broadcastGameItem2);
 				this.m_WaitLoadingTarget.Remove(xml_file);
 				xml_file.Dispose();
+				this._processQueue();
+			}
+		}
+
+		private void _processQueue()
+		{
+			while (this.mList.Count != 0 && this.m_WaitLoadingTarget.Count == 0)
+			{
+				SGameTicker gameTicker = this.mList[0];
+				this.mList.RemoveAt(0);
+				this.getMsg(gameTicker);
 			}
 		}
 

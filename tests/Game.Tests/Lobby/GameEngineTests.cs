@@ -246,7 +246,14 @@ namespace Game.Tests
             Assert.Equal(new[] { "Alice", " won 5000 credits in Dolphin!" }, shown.ConvertAll(s => s.ShowString));
             Assert.Equal(new Color(1f, 1f, 0f), shown[0].color);
 
-            // plain text may stand before a colour
+            // tickers that come while their game's config loads all wait for it; plain text may stand before a colour
+            var queued = (List<string>)typeof(TopViewModel).GetField("m_List", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(top);
+            shown.Clear();
+            foreach (string who in new[] { "Bob", "Cat", "Dan" }) engine.OnOtherCmd(ticker, "3807;;1;;" + who + ";7");
+            Frames(3);
+            Assert.Equal("Bob", shown[0].ShowString);
+            Assert.Equal(2, queued.Count);
+            queued.Clear();
             shown.Clear();
             top.AddBroadcastMessage("Big win: <font color='#FF0000'>Eve</font>");
             Frames(1);
