@@ -285,7 +285,7 @@ namespace lannelio
         }
         public static void PlayMusic(int key, AudioClip clip, float volumn, bool beLoop)
         {
-            Play(key, clip, volumn, beLoop, beLoop);
+            Play(key, clip, volumn, beLoop, true);
         }
         public static void PlayMusic(int key, AudioClip clip, float volumn, bool beLoop, AudioSource audioSource)
         {
