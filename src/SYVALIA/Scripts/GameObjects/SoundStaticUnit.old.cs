@@ -163,6 +163,10 @@ namespace lannelio
                 {
                     m_OldMusicVolume = m_MusicAudioSource.volume;
                 }
+                if (m_fFadeOutTime == 0)
+                {
+                    PlayMusic(WantPlayAudio);
+                }
 
             }
         }
@@ -327,7 +331,7 @@ namespace lannelio
                     m_fFadeOutCountTime = 0;
                     if (m_MusicAudioSource != null)
                     {
-                        m_MusicAudioSource.volume = 0.1f;
+                        m_MusicAudioSource.volume = m_fFadeInTime != 0 ? 0.1f : m_OldMusicVolume;
                     }
 
                     PlayMusic(WantPlayAudio);
