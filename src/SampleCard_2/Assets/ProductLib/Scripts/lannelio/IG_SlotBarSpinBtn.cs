@@ -34,7 +34,7 @@ public class IG_SlotBarSpinBtn : MonoBehaviour
 		{
 			IG_SlotBar.m_bSpinBtnClicked = true;
 		}
-		else
+		else if(m_iPressState == 2)
 		{
 			IG_SlotBar.m_bSpinBtnHoldPressed = true;
 		}
