@@ -259,6 +259,12 @@ namespace GtLegacy.Network
                     Close();
                 }
 
+                if (TRANSMIT_STATUS.RECONNECT == transStatus)
+                {
+                    m_ticks = Chrono.TickClock.now;
+                    DoReconnect();
+                }
+
                 return;
             }
 
@@ -474,6 +480,7 @@ namespace GtLegacy.Network
             }
             if (isReconnectable && !m_shutdown)
             {
+                m_disconnectStatus = DISCONNECT_STATUS.DISCONNECT;
                 transStatus = TRANSMIT_STATUS.RECONNECT;
             }
             else
