@@ -105,6 +105,7 @@ public class MusicController : MonoBehaviour
             }
 
             PlayMusicCount = (int)index;
+            isPlayBettingMusic = true;
         }
     }
 
