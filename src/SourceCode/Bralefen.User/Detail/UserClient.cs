@@ -252,6 +252,7 @@ namespace Bralefen.User.Detail
         public void JoinGameByIp(GameClient gameClient, ReleaseVersion version, IPEndPoint ipEndpoint)
         {
             m_joiningGame = gameClient;
+            this.m_version = version;
 
             // 所望のゲーム ip に参加要求
             var requestJoinGameByIp = new RequestJoinGameByIp(ipEndpoint.ToString(), version);
@@ -1511,7 +1512,7 @@ namespace Bralefen.User.Detail
             bool result = false;
             if ( -1 != refillResult.refilledAmount )
             {
-                result = false;
+                result = true;
             }
 
             if ( false == result && m_resultNotTaken )
