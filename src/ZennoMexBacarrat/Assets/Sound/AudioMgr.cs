@@ -79,7 +79,7 @@ public class AudioMgr : MonoBehaviour
 	public string path; //resources path
 
 	public AudioClip myMusicClip = null;
-	public Dictionary<string,AudioClip> audioList;
+	public Dictionary<string,AudioClip> audioList = new Dictionary<string,AudioClip>();
 
 
 	CAudioContent _ac = new CAudioContent();
