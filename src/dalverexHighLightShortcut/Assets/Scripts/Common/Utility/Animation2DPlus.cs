@@ -202,6 +202,10 @@ public class Animation2DPlus : MonoBehaviour
             if (++mIndex > EndFrame)
             {
                 mActive = loop;
+                if (loop)
+                {
+                    mIndex = StartFrame;
+                }
             }
             if (mActive)
             {
