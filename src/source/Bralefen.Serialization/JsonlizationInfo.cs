@@ -65,6 +65,16 @@ namespace Bralefen.Serialization
 		{
 			if (node is JsonArray)
 			{
+				if (type.IsArray)
+				{
+					JsonArray source = (JsonArray)node;
+					Array result = Array.CreateInstance(type.GetElementType(), source.Count);
+					for (int i = 0; i < source.Count; i++)
+					{
+						result.SetValue(FromNode(source[i], null, type.GetElementType()), i);
+					}
+					return result;
+				}
 				IList list = (IList)Activator.CreateInstance(type);
 				foreach (JsonNode item in (JsonArray)node)
 				{
