@@ -71,7 +71,7 @@ namespace Bralefen.Serialization
 
 		public static void Deserialize(Stream stream, ref char[] value, StringType stringType)
 		{
-			value = GetEncoding(stringType).GetChars(new BinaryReader(stream).ReadBytes(value.Length));
+			value = GetEncoding(stringType).GetChars(new BinaryReader(stream).ReadBytes((StringType.WIDE == stringType) ? value.Length * 2 : value.Length));
 		}
 
 		public static void JSerialize(Stream stream, Jsonlizable value)
