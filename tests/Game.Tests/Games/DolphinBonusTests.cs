@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The Dolphin bonus chest game pieces that Dolphin_BonusCtrl and Dolphin_BonusChestHnd drive (gaps D, J4).</summary>
+    /// <summary>The Dolphin bonus chest game pieces that Dolphin_BonusCtrl and Dolphin_BonusChestHnd drive.</summary>
     public class DolphinBonusTests : UnityTest
     {
         static iG_UISpriteAnimation Anim(string path, params string[] sprites)

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The Dolphin game played from its scenes "Dolphin_MG" and "Dolphin_BG" (gaps D, J1-J9); where its local server
+    /// <summary>The Dolphin game played from its scenes "Dolphin_MG" and "Dolphin_BG"; where its local server
     /// has no such answer, the test plays the game server: it keeps the game's requests and feeds replies through Dolphin_Join_Recv.</summary>
     public class DolphinTests : UnityTest
     {
@@ -95,7 +95,7 @@ namespace Game.Tests
         static bool Ready() { return Find(MG + "TopBar/HomeBtn").GetComponent<UIButton>().isEnabled; }
         static string Message() { return TopViewModel.Instance().IsShowMessageUI() ? TopViewModel.Instance().MessageUILabel.text : ""; }
 
-        // J1, J11: offline the game joins its own local server: the reels show a face, the slot bar the first bet level, the bar the credit
+        // Offline the game joins its own local server: the reels show a face, the slot bar the first bet level, the bar the credit
         [Fact]
         public void EnteringOfflineJoinsTheLocalServerAndShowsFaceBetAndCredit()
         {
@@ -108,7 +108,7 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // J2: Spin asks the local server, the reels stop on its face and the round settles; a winning spin shows its line and pays
+        // Spin asks the local server, the reels stop on its face and the round settles; a winning spin shows its line and pays
         [Fact]
         public void SpinStopsOnTheServersFaceSettlesAndPaysTheWinningLine()
         {
@@ -133,7 +133,7 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // J2: the pay line's cells light up with the face's symbols
+        // The pay line's cells light up with the face's symbols
         [Fact]
         public void PayLineLightsItsWinningCellsWithTheFacesSymbols()
         {
@@ -146,7 +146,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "2:symbol_03", "4:symbol_05", "6:symbol_07", "10:symbol_10" }, lit);
         }
 
-        // J2: bet plus sets the bet, auto-spin spins round after round until stopped, and a credit outside the gates is refused with its message
+        // Bet plus sets the bet, auto-spin spins round after round until stopped, and a credit outside the gates is refused with its message
         [Fact]
         public void BetPlusAutoSpinAndTheGates()
         {
@@ -178,7 +178,7 @@ namespace Game.Tests
             Assert.Empty(m_sent);
         }
 
-        // J3: a SPIN_ACK into fever: Start re-spins the reels without the fever symbol while the server says fever, each new one is counted,
+        // A SPIN_ACK into fever: Start re-spins the reels without the fever symbol while the server says fever, each new one is counted,
         // then the win is shown and paid
         [Fact]
         public void FeverReSpinsCountsNewFeverSymbolsAndPays()
@@ -217,7 +217,7 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // J4: a SPIN_ACK into the bonus loads "Dolphin_BG": Start, a chest with a symbol, a shark with no life left, Take, back to "Dolphin_MG"
+        // A SPIN_ACK into the bonus loads "Dolphin_BG": Start, a chest with a symbol, a shark with no life left, Take, back to "Dolphin_MG"
         [Fact]
         public void BonusOpensChestsUntilTheSharkThenTakesTheWinBackToTheMainGame()
         {
@@ -257,7 +257,7 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // J4: online, a star takes the bonus to the server's next stage; a shark while lives are left costs one, and the chests open on
+        // Online, a star takes the bonus to the server's next stage; a shark while lives are left costs one, and the chests open on
         [Fact]
         public void BonusStarGoesToTheNextStageAndASharkWithALifeLeftCostsIt()
         {
@@ -293,7 +293,7 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // J9, J8, J7: the info pages turn and close, a credit push rolls the credit, Home leaves for the lobby
+        // The info pages turn and close, a credit push rolls the credit, Home leaves for the lobby
         [Fact]
         public void InfoPagesCreditPushAndHome()
         {
@@ -319,7 +319,7 @@ namespace Game.Tests
             Assert.Equal("Lobby", Application.loadedLevelName);
         }
 
-        // J5, J6: online, a join whose recovery data is a fever round resumes it at its bet; a reconnect joins again and plays on
+        // Online, a join whose recovery data is a fever round resumes it at its bet; a reconnect joins again and plays on
         [Fact]
         public void RecoveryJoinResumesFeverAndReconnectJoinsAgain()
         {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The Monkey3D pieces that its betting and draw states drive (gaps E, J3, J4).</summary>
+    /// <summary>The Monkey3D pieces that its betting and draw states drive.</summary>
     public class Monkey3DTests : UnityTest
     {
         public override void Dispose() { PlayerLoop.sceneLoader = null; base.Dispose(); }
@@ -181,7 +181,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Monkey3D entered from the lobby against the stand-in server, whose room plays the game's server (gaps E, J1-J8).</summary>
+    /// <summary>Monkey3D entered from the lobby against the stand-in server, whose room plays the game's server.</summary>
     public class Monkey3DGameTests : LoginTest
     {
         const string P = "UI Root/BetPanel/Panel/", CREDIT = "UI Root/TopBar/Credit/Number";
@@ -224,7 +224,7 @@ namespace Game.Tests
             Frames(2);
         }
 
-        // J1-J5: the bets leave the credit, the room closes them, draws and pays bet × odds of the won areas; the states run
+        // The bets leave the credit, the room closes them, draws and pays bet × odds of the won areas; the states run
         // Wait, Betting, Play, Result and the next round opens; Home returns to the lobby with the server's credit.
         [Fact]
         public void Round_BetsDrawPayAndNextRound()
@@ -258,7 +258,7 @@ namespace Game.Tests
             Assert.False(GameErrors.Any(), string.Join("\n", GameErrors));
         }
 
-        // J3: ReBet replays the last round's bets and Clear refunds them; an area takes at most its limit (main 300, tie the theme's
+        // ReBet replays the last round's bets and Clear refunds them; an area takes at most its limit (main 300, tie the theme's
         // draw maximum); a bet over the credit, or with a credit above the gate, is refused with its message.
         [Fact]
         public void Bets_RebetClearLimitsCreditAndGates()
@@ -299,7 +299,7 @@ namespace Game.Tests
             Assert.False(GameErrors.Any(), string.Join("\n", GameErrors));
         }
 
-        // J7, J8, J6: Info shows and hides the rules; `add` reaches the game's credit and `money` the top frame; when the server goes
+        // Info shows and hides the rules; `add` reaches the game's credit and `money` the top frame; when the server goes
         // quiet the watchdog says so and its confirm leaves for the lobby.
         [Fact]
         public void InfoMoneyPushesAndWatchdog()
@@ -329,7 +329,7 @@ namespace Game.Tests
             Assert.False(GameErrors.Any(), string.Join("\n", GameErrors));
         }
 
-        // J1: a join the room refuses shows the refusal's name, and its confirm returns to the lobby.
+        // A join the room refuses shows the refusal's name, and its confirm returns to the lobby.
         [Fact]
         public void JoinRefused_ShowsWhyAndReturns()
         {

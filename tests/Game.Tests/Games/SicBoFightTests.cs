@@ -5,7 +5,7 @@ using Kind = FightGameFlow.ScheduleKind;
 
 namespace Game.Tests
 {
-    /// <summary>The SicBo payout rule and chip flight that GameFlow and CreateChips use, and a fight effect script (gaps G, S8, F3).</summary>
+    /// <summary>The SicBo payout rule and chip flight that GameFlow and CreateChips use, and a fight effect script.</summary>
     public class SicBoFightTests : UnityTest
     {
         public override void Dispose() { PlayerLoop.sceneLoader = null; base.Dispose(); }
@@ -81,7 +81,7 @@ namespace Game.Tests
             Assert.False(flash.IsPlay());
         }
 
-        // F1: the VS shows the monkey and the slot's enemy; the hits alternate from the side the seed picks, two rounds each, then the
+        // The VS shows the monkey and the slot's enemy; the hits alternate from the side the seed picks, two rounds each, then the
         // winner's finish; each schedule's State_* run to their end, IsPlay turns false and the callback runs once, then Win plays.
         [Fact]
         public void Fight_AlternatesHitsThenTheWinnersFinish()
@@ -115,7 +115,7 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // F2: a developer key plays its effect on the fight's objects: F3 lets the spider's poison grow and tint the monkey.
+        // A developer key plays its effect on the fight's objects: F3 lets the spider's poison grow and tint the monkey.
         [Fact]
         public void CheatKey_F3PlaysThePoison()
         {

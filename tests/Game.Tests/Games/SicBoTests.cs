@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>SicBo played from its scene "GameFlow": offline on GameFlow.AutoTest's data, online on the server's commands (gaps G S1-S14, C1 J22-J27).</summary>
+    /// <summary>SicBo played from its scene "GameFlow": offline on GameFlow.AutoTest's data, online on the server's commands.</summary>
     public class SicBoTests : UnityTest
     {
         const string P = "UI Root (2D)/Camera/Anchor/Panel/", Top = "TopframeContainer/UI Root (2D)/Camera/Anchor/Panel/";
@@ -73,7 +73,7 @@ namespace Game.Tests
 
         List<string> Faults() { return Errors.FindAll(e => !e.Contains("User32")); }
 
-        // S1, S9, J27: joining offline shows the player's credit, the table limits, the dice history and the hot numbers.
+        // Joining offline shows the player's credit, the table limits, the dice history and the hot numbers.
         [Fact]
         public void Join_ShowsCreditLimitsHistoryAndHotNumbers()
         {
@@ -90,7 +90,7 @@ namespace Game.Tests
             Assert.Empty(Faults());
         }
 
-        // S2-S4, S6, S8, J22, J26: joined mid-round the player waits for the next; there two bets drop the credit, the dice 355 pay
+        // Joined mid-round the player waits for the next; there two bets drop the credit, the dice 355 pay
         // the Big bet (odds 2) and lose the Small one, the chips move, the history shows the dice, and the next round starts.
         [Fact]
         public void Round_TwoBetsChangeTheCreditByTheBetsAndTheWin()
@@ -120,7 +120,7 @@ namespace Game.Tests
             Assert.Empty(Faults());
         }
 
-        // S8: the result pays each kind of bet by GameResultCheck's rate and the table's odds: dice 355 win Single 5 (x2),
+        // The result pays each kind of bet by GameResultCheck's rate and the table's odds: dice 355 win Single 5 (x2),
         // pair 3-5, sum 13 and double 5, and lose triple 5 and Small (a big win); the won areas stay lit, the lost ones go dark.
         [Fact]
         public void Result_PaysEachKindOfBetByItsRateAndOdds()
@@ -136,7 +136,7 @@ namespace Game.Tests
             Assert.Empty(Faults());
         }
 
-        // J22: a bet stays within its area's maximum, the total maximum and the credit; a bet over the total or the credit,
+        // A bet stays within its area's maximum, the total maximum and the credit; a bet over the total or the credit,
         // or made with more credit than the table allows, is refused with the message the code shows.
         [Fact]
         public void Bets_StayWithinAreaTotalAndCreditLimits()
@@ -165,7 +165,7 @@ namespace Game.Tests
             Assert.Empty(Faults());
         }
 
-        // J23, S6: Double doubles the bets and Clear gives them back; the confirmed bets can be placed again by Rebet next round.
+        // Double doubles the bets and Clear gives them back; the confirmed bets can be placed again by Rebet next round.
         [Fact]
         public void Buttons_DoubleClearConfirmAndRebet()
         {
@@ -188,7 +188,7 @@ namespace Game.Tests
             Assert.Empty(Faults());
         }
 
-        // S10-S12: the blank sounds and music load and the betting music plays through GameEngine; the dealer plays her
+        // The blank sounds and music load and the betting music plays through GameEngine; the dealer plays her
         // "no more bet" action from the loaded pictures; leaving gives the bets back.
         [Fact]
         public void SoundsDealerAndRefundOnLeave()
@@ -209,7 +209,7 @@ namespace Game.Tests
             Assert.Empty(Faults());
         }
 
-        // S1-S8 online: each command as the game server sends it moves GameFlow on; the bets, the confirm and the roll power
+        // Online, each command as the game server sends it moves GameFlow on; the bets, the confirm and the roll power
         // go out as the commands the server reads.
         [Fact]
         public void Online_ServerCommandsDriveTheRoundAndBetsAndRollPowerGoOut()
@@ -267,7 +267,7 @@ namespace Game.Tests
             Assert.Empty(Faults());
         }
 
-        // S1: GetNetData reads each server packet into the fields and queues GameFlow reads, with its flag.
+        // GetNetData reads each server packet into the fields and queues GameFlow reads, with its flag.
         [Fact]
         public void Packets_AreDecodedIntoTheClientsFields()
         {

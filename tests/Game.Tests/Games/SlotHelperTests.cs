@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The iG_* slot helpers shared by the games, and the Dolphin main-game pieces (gaps D: J2, J3, J9, J12).</summary>
+    /// <summary>The iG_* slot helpers shared by the games, and the Dolphin main-game pieces.</summary>
     public class SlotHelperTests : UnityTest
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The ThreeKingdom pieces that its main game, fever and bonus controllers drive (gaps F, J2, J4).</summary>
+    /// <summary>The ThreeKingdom pieces that its main game, fever and bonus controllers drive.</summary>
     public class ThreeKingdomTests : UnityTest
     {
         static readonly int[] LOCAL_FACE = { 1, 2, 3, 4, 5, 6, 7, 9, 9, 1, 9, 3, 4, 9, 6 };
@@ -70,7 +70,7 @@ namespace Game.Tests
 
         static iG01_WinLine Line(int index, int win, params byte[] cells) { return new iG01_WinLine { m_lineIndex = index, m_lineWin = win, m_isSymbolWin = cells.ToList() }; }
 
-        // F J6, J2, J9: offline the local server answers the join and the spins; a spin stops at once by hand, auto-spin plays on its own
+        // Offline the local server answers the join and the spins; a spin stops at once by hand, auto-spin plays on its own
         // at the bet chosen with + and -; the cheat panel is hidden in release builds
         [Fact]
         public void OfflineTheLocalServerPlaysSpinsStoppedByHandOrAutoSpunAtTheChosenBet()
@@ -107,7 +107,7 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // F J2: a player below the theme's minimum or at its maximum gets the gate's message and no spin; within, the spin goes
+        // A player below the theme's minimum or at its maximum gets the gate's message and no spin; within, the spin goes
         [Fact]
         public void TheGateRefusesASpinOutsideTheThemesMinimumAndMaximum()
         {
@@ -139,7 +139,7 @@ namespace Game.Tests
             Assert.NotEqual(0, Reel(0).getSpinState());
         }
 
-        // F J2: the winning lines show one by one: the line drawn, its mark lit among dark ones, its winning cells framed and lit,
+        // The winning lines show one by one: the line drawn, its mark lit among dark ones, its winning cells framed and lit,
         // the bar's win adding up line by line
         [Fact]
         public void WinningLinesAreDrawnMarkedAndFramedOneByOneAndAddUpOnTheBar()
@@ -167,7 +167,7 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // F J1 recovery, J3: a fever recovered on join resumes: the cells showing its symbol stay while the others re-spin, a cell that
+        // A fever recovered on join resumes: the cells showing its symbol stay while the others re-spin, a cell that
         // lands on it is framed and stays too; the fever ends on the server's last status and the main game waits for a spin again
         [Fact]
         public void ARecoveredFeverLocksItsSymbolWhileTheOtherCellsReSpinToItsEnd()
@@ -193,7 +193,7 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // F J4: a bonus recovered on join shows its passed stages; the lamp stops on the server's symbol: 6 passes a stage (turning
+        // A bonus recovered on join shows its passed stages; the lamp stops on the server's symbol: 6 passes a stage (turning
         // the page at the fifth) with its odds, 0 breaks a life and, with none left, ends the bonus at Take
         [Fact]
         public void TheBonusLampStopsOnTheSymbolPassesStagesAndSpendsLivesUntilTake()
@@ -299,7 +299,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>ThreeKingdom entered from the lobby against the stand-in server, whose room plays its game server (gaps F).</summary>
+    /// <summary>ThreeKingdom entered from the lobby against the stand-in server, whose room plays its game server.</summary>
     public class ThreeKingdomLobbyTests : LoginTest
     {
         public ThreeKingdomLobbyTests()
@@ -332,7 +332,7 @@ namespace Game.Tests
         static string Text(string path) { return ThreeKingdomTests.Text(path); }
         static TKBaseSingleReelCtrl Reel(int cell) { return ThreeKingdomTests.Reel(cell); }
 
-        // F J1, J2, J5: from the lobby the game registers, finds its theme and joins; the room's spin, through the local server, charges
+        // From the lobby the game registers, finds its theme and joins; the room's spin, through the local server, charges
         // the bet, stops on its face, lights the winning line's cells and pays at the settle; a credit push reaches the top bar; the
         // info page opens and closes; home leaves for the lobby
         [Fact]
@@ -359,7 +359,7 @@ namespace Game.Tests
             Assert.DoesNotContain(Errors, e => !e.Contains("User32.dll"));  // but the Windows lobby bridge's calls
         }
 
-        // F J3: "next <user> 1" leads the next spin into the fever: its corners show the fever symbol, Start re-spins the other cells,
+        // "next <user> 1" leads the next spin into the fever: its corners show the fever symbol, Start re-spins the other cells,
         // those landing on it locking, to the last re-spin, whose line pays; then the main game waits for a spin again
         [Fact]
         public void TheServerLeadsASpinIntoTheFeverWhichLocksItsSymbolToThePayingEnd()
@@ -379,7 +379,7 @@ namespace Game.Tests
             Assert.DoesNotContain(Errors, e => !e.Contains("User32.dll"));  // but the Windows lobby bridge's calls
         }
 
-        // F J4: "next <user> 2" leads the next spin into the bonus: Start runs the lamp rounds the room answers (a stage passed, a gold
+        // "next <user> 2" leads the next spin into the bonus: Start runs the lamp rounds the room answers (a stage passed, a gold
         // hit at its odds, then exits breaking both lives); Take returns to the main game with the win paid
         [Fact]
         public void TheServerLeadsASpinIntoTheBonusPlayedToTake()

@@ -9,14 +9,14 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>GameEngine and JSCommandCode on "MainEntry": boot, the host lobby bridge, close, sound, keys, marquee (gaps C1, C2).</summary>
+    /// <summary>GameEngine and JSCommandCode on "MainEntry": boot, the host lobby bridge, close, sound, keys, marquee.</summary>
     public class GameEngineTests : LobbyTest
     {
         const string DebugOn = "<Debug value=\"1\"", DebugOff = "<Debug value=\"0\"";
 
         static string[] Sent(JSCommandCode js) { return js.m_DataQueue.ConvertAll(d => d.m_key + ":" + d.m_arg1).ToArray(); }
 
-        // C1 J1, C2 J1-J2: config.xml, the error texts and setting.xml load at start; the shipped Debug 1 turns debug mode on and client money off.
+        // Config.xml, the error texts and setting.xml load at start; the shipped Debug 1 turns debug mode on and client money off.
         [Fact]
         public void Boot_LoadsConfigTextsAndSettingsAndDebugModeFollowsConfig()
         {
@@ -41,7 +41,7 @@ namespace Game.Tests
             Assert.Empty(Sent(JSCommandCode.Instance()));
         }
 
-        // C1 J14, C2 J4: with a release config.xml (Debug 0) money changes go to the host lobby one at a time; its answers call back and show the money.
+        // With a release config.xml (Debug 0) money changes go to the host lobby one at a time; its answers call back and show the money.
         [Fact]
         public void ClientMoney_GoesToLobbyOneAtATimeAndItsAnswersCallBack()
         {
@@ -75,7 +75,7 @@ namespace Game.Tests
             Assert.Empty(Sent(js));
         }
 
-        // C1 J14: the timeout is a System.Timers timer (real time): the frame after it the change and the queued ones fail,
+        // The timeout is a System.Timers timer (real time): the frame after it the change and the queued ones fail,
         // the player is told why and the session logs out.
         [Fact]
         public void ClientMoney_SilentLobbyFailsQueuedChangesAndShowsTimeout()
@@ -101,7 +101,7 @@ namespace Game.Tests
             Assert.True(top.IsShowMessageUI() && ClientNetwork.IsInstanceExist());
         }
 
-        // C2 J3: release login asks the host lobby for the account; its answer is parsed into the LoginInfo the login goes on with.
+        // Release login asks the host lobby for the account; its answer is parsed into the LoginInfo the login goes on with.
         [Fact]
         public void ReleaseLogin_LobbyAnswerIsParsedForTheLogin()
         {
@@ -115,7 +115,7 @@ namespace Game.Tests
             Assert.Equal(7001, info.baseport);
         }
 
-        // C2 J3: without an answer each 2 s timer tick (a real one, asking in the next frame, then its handler called at once)
+        // Without an answer each 2 s timer tick (a real one, asking in the next frame, then its handler called at once)
         // asks the lobby again; after ten the login gets LOCALCONNECT_DISCONNECT_PLATFORM.
         [Fact]
         public void ReleaseLogin_NoAnswerAsksAgainTenTimesThenFails()
@@ -133,7 +133,7 @@ namespace Game.Tests
             Assert.Equal(GameErrorCode.LOCALCONNECT_DISCONNECT_PLATFORM, info.result);
         }
 
-        // C1 J16: while bets are out, Exit and closing the window ask the player to wait; otherwise the engine closes and the quit goes through.
+        // While bets are out, Exit and closing the window ask the player to wait; otherwise the engine closes and the quit goes through.
         [Fact]
         public void Close_WaitsWhileBetsAreOutThenCloses()
         {
@@ -163,7 +163,7 @@ namespace Game.Tests
             Assert.True(PlayerLoop.hasQuit);
         }
 
-        // C2 J5, C1 J12: the host lobby's gift-mode and points messages show the lock and the points on the top frame.
+        // The host lobby's gift-mode and points messages show the lock and the points on the top frame.
         [Fact]
         public void LobbyMessages_GiftModeShowsLockAndPointsShow()
         {
@@ -182,7 +182,7 @@ namespace Game.Tests
             Assert.False(top.Bar_Lock.activeSelf);
         }
 
-        // C1 J17: the games' sound calls go through the engine to the SoundManager; losing focus mutes, regaining it gives back the player's mute.
+        // The games' sound calls go through the engine to the SoundManager; losing focus mutes, regaining it gives back the player's mute.
         [Fact]
         public void Sound_EnginePlaysThroughSoundManagerAndFocusMutes()
         {
@@ -204,7 +204,7 @@ namespace Game.Tests
             Assert.Null(music.clip);
         }
 
-        // C1 J18: Shift+F3 opens the debug console, Shift+F4 closes it; F3 alone does nothing.
+        // Shift+F3 opens the debug console, Shift+F4 closes it; F3 alone does nothing.
         [Fact]
         public void DebugKeys_ShiftF3OpensShiftF4Closes()
         {
@@ -225,7 +225,7 @@ namespace Game.Tests
             Assert.False(DebugConsole.IsOpen);
         }
 
-        // C1 J13, C2 J7: a ticker "gameId;;msgId;;args" is worded from Lobby/broadcastconfig/<gameId>/<lang>.xml and goes into the
+        // A ticker "gameId;;msgId;;args" is worded from Lobby/broadcastconfig/<gameId>/<lang>.xml and goes into the
         // top frame's marquee in its colours; [NO_MARQUEE] accounts see none.
         [Fact]
         public void Marquee_TickerIsWordedFromBroadcastConfigAndShownInColours()
@@ -261,7 +261,7 @@ namespace Game.Tests
             Assert.Equal(new Color(1f, 0f, 0f), shown[1].color);
         }
 
-        // C2 J14, C1 J30: set up as a caller would, the manager creates and runs PlayGameState; GS_EXIT shuts it down and
+        // Set up as a caller would, the manager creates and runs PlayGameState; GS_EXIT shuts it down and
         // ExitGameState closes the engine, after which the quit goes through.
         [Fact]
         public void StateManager_RunsPlayStateThenExitStateClosesEngine()

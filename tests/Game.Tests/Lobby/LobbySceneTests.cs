@@ -5,10 +5,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The lobby's game buttons and the loaders behind them (gaps C1 J6, C2 J11-J12).</summary>
+    /// <summary>The lobby's game buttons and the loaders behind them.</summary>
     public class LobbySceneTests : LobbyTest
     {
-        // C1 J6: without bundles a game button loads "LoadingGame", whose LoadingBar loads the game scene and leaves once the game is ready.
+        // Without bundles a game button loads "LoadingGame", whose LoadingBar loads the game scene and leaves once the game is ready.
         [Fact]
         public void GameButton_WithoutBundleLoadsGameThroughLoadingScene()
         {
@@ -34,7 +34,7 @@ namespace Game.Tests
             finally { PlayerLoop.sceneLoader = scenes; }
         }
 
-        // C1 J6: with bundles on, a click shows the loading bar and downloads the game first; another click meanwhile says it is downloading.
+        // With bundles on, a click shows the loading bar and downloads the game first; another click meanwhile says it is downloading.
         [Fact]
         public void GameButton_WithBundleDownloadsFirstAndHoldsOtherClicks()
         {
@@ -57,7 +57,7 @@ namespace Game.Tests
             finally { GameApp.m_bGameDownloading = false; }
         }
 
-        // C2 J11: in Resource mode a prepared list loads from the Resources folder, reports its progress to the loading screen, and its files load by name.
+        // In Resource mode a prepared list loads from the Resources folder, reports its progress to the loading screen, and its files load by name.
         [Fact]
         public void Resources_PreparedListLoadsFromResourcesFolder()
         {
@@ -75,7 +75,7 @@ namespace Game.Tests
             Assert.Null(ResourceManager.LoadResource<AudioClip>("Fonts", "Sounds/LobbyBg"));
         }
 
-        // C2 J12: a scene's SceneInitLoader downloads its bundle from the asset path (Resources "path") and adds the bundle's object under itself.
+        // A scene's SceneInitLoader downloads its bundle from the asset path (Resources "path") and adds the bundle's object under itself.
         [Fact]
         public void SceneInitLoader_AddsTheBundlesObject()
         {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Lobby shell (gaps C1): the jobs whose files are in the build.</summary>
+    /// <summary>Lobby shell: the jobs whose files are in the build.</summary>
     public class LobbyShellTests : UnityTest
     {
         static UILabel Label(string path, string text)
@@ -14,7 +14,6 @@ namespace Game.Tests
             return l;
         }
 
-        // J20
         [Fact]
         public void NumberAnimation_RollsLabelToTargetAndCallsBack()
         {
@@ -35,7 +34,7 @@ namespace Game.Tests
             Assert.Equal(1, done);
         }
 
-        // J20: adding rolls from the current value (down as well), the Now forms jump at once without a callback, integers drop fractions.
+        // Adding rolls from the current value (down as well), the Now forms jump at once without a callback, integers drop fractions.
         [Fact]
         public void NumberAnimation_AddRollsDownNowFormsJumpAndTruncate()
         {
@@ -77,7 +76,6 @@ namespace Game.Tests
             return items;
         }
 
-        // J21
         [Fact]
         public void CheatPanel_AddsItemsOpensAndCallsBackOnItemClick()
         {
@@ -108,7 +106,7 @@ namespace Game.Tests
             Assert.False(Obj("Cheat/CheatBtn/MenuBg").activeSelf);
         }
 
-        // J21: at most 16 items.
+        // At most 16 items.
         [Fact]
         public void CheatPanel_KeepsAtMostSixteenItems()
         {
@@ -118,7 +116,6 @@ namespace Game.Tests
             Assert.Equal(16, Items(btn).Count);
         }
 
-        // J9
         [Fact]
         public void LobbyButtons_SwapPagesAndCyclePictures()
         {
@@ -140,7 +137,6 @@ namespace Game.Tests
             for (int i = 0; i < 6; i++) Assert.Equal(i == 0, pics[i].alpha > 0f);
         }
 
-        // J8
         [Fact]
         public void LobbyLoading_ShowsAndHidesLoadingPicture()
         {
@@ -159,7 +155,6 @@ namespace Game.Tests
             Assert.False(pic.activeSelf);
         }
 
-        // J18
         [Fact]
         public void DebugConsole_ButtonTogglesAndTapCodeOpensAndCloses()
         {
@@ -180,7 +175,7 @@ namespace Game.Tests
             Assert.False(DebugConsole.IsOpen);
         }
 
-        // J27: the SicBo result panel.
+        // The SicBo result panel.
         [Fact]
         public void Result_ShowsDiceTotalAndTriple()
         {
@@ -210,7 +205,7 @@ namespace Game.Tests
             Assert.False(r.ResultPanel.activeSelf);
         }
 
-        // J27: the 3-page help, paged by the scene's button messages.
+        // The 3-page help, paged by the scene's button messages.
         [Fact]
         public void InfoController_PagesWrapAndCloseReturnsToFirstPage()
         {
@@ -243,7 +238,6 @@ namespace Game.Tests
             return p.ConvertAll(s => "UI Root/65_Fight" + (s == "" ? "" : "/" + s)).ToArray();
         }
 
-        // J28
         [Fact]
         public void FightResources_FindsAndHidesUiObjects()
         {
@@ -268,7 +262,7 @@ namespace Game.Tests
             Assert.Equal(new Vector3(50, 0, 0), zero.transform.GetChild(0).localPosition);
         }
 
-        // J28: it keeps looking until every object is there.
+        // It keeps looking until every object is there.
         [Fact]
         public void FightResources_RetriesUntilLastObjectAppears()
         {
@@ -283,7 +277,6 @@ namespace Game.Tests
             Assert.False(Obj("UI Root/65_Fight/WinPanel").activeSelf);
         }
 
-        // J29
         [Fact]
         public void ErrorMessageUI_HidesPanelOnStartAndOnShowUIFalse()
         {

@@ -5,10 +5,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Lobby jobs against the stand-in server (gaps C1 J2-J5, J10, J13, J15; A J1, J5).</summary>
+    /// <summary>Lobby jobs against the stand-in server.</summary>
     public class LoginTests : LoginTest
     {
-        // C1 J2: the button waits for the config; then LoginStage, LoginModel and ClientNetwork log in and the lobby loads.
+        // The button waits for the config; then LoginStage, LoginModel and ClientNetwork log in and the lobby loads.
         [Fact]
         public void LoginPanel_LogsInWithIdAndPasswordAndLoadsTheLobby()
         {
@@ -23,7 +23,7 @@ namespace Game.Tests
             Assert.False(Top.IsShowMessageUI());
         }
 
-        // A J1: the server's denial for an empty ID shows its text from ErrorCodeStringTable.xml.
+        // The server's denial for an empty ID shows its text from ErrorCodeStringTable.xml.
         [Fact]
         public void EmptyId_ShowsTheDenialText()
         {
@@ -36,7 +36,7 @@ namespace Game.Tests
             Assert.Null(ClientNetwork.Instance.m_userClient);
         }
 
-        // C1 J4, J5: the lobby shows the user's name (shifted by its length) and credit, and plays its music at the camera's listener.
+        // The lobby shows the user's name (shifted by its length) and credit, and plays its music at the camera's listener.
         [Fact]
         public void Lobby_ShowsUserNameCreditAndMusic()
         {
@@ -50,7 +50,7 @@ namespace Game.Tests
             Assert.Contains("LobbyBg", music.clip.name);
         }
 
-        // C1 J3, A J5: logging out ends the session on the server and loads the login scene again.
+        // Logging out ends the session on the server and loads the login scene again.
         [Fact]
         public void Logout_ReturnsToLogin()
         {
@@ -62,7 +62,7 @@ namespace Game.Tests
             Assert.False(Top.IsShowMessageUI());
         }
 
-        // C1 J5, J10: a money push reaches the lobby credit and the top frame.
+        // A money push reaches the lobby credit and the top frame.
         [Fact]
         public void MoneyPush_UpdatesTheCredit()
         {
@@ -73,7 +73,7 @@ namespace Game.Tests
             Assert.Equal("5", Top.Bar_Credit.text);
         }
 
-        // C1 J15: a deposit shows its notice until confirmed, and the credit follows.
+        // A deposit shows its notice until confirmed, and the credit follows.
         [Fact]
         public void Deposit_ShowsItsNotice()
         {
@@ -86,7 +86,7 @@ namespace Game.Tests
             Assert.False(Top.IsShowMessageUI());
         }
 
-        // C1 J13: a server ticker is worded from Lobby/broadcastconfig and scrolls across the top frame.
+        // A server ticker is worded from Lobby/broadcastconfig and scrolls across the top frame.
         [Fact]
         public void Ticker_ReachesTheMarquee()
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Platform libraries (gaps C2) and the lobby's login data (gaps B J1).</summary>
+    /// <summary>Platform libraries and the lobby's login data.</summary>
     public class PlatformTests : UnityTest
     {
         static SoundManager Sound(out AudioSource music, out AudioSource sound)
@@ -18,7 +18,6 @@ namespace Game.Tests
             return SoundManager.Instance();
         }
 
-        // C2 J8
         [Fact]
         public void SoundManager_PlaysMusicAndFadesToTheNextClip()
         {
@@ -45,7 +44,7 @@ namespace Game.Tests
             Assert.False(music.isPlaying);
         }
 
-        // C2 J8: volume limits, weak music, pause, mute, and the focus mute that gives back the player's own mute.
+        // Volume limits, weak music, pause, mute, and the focus mute that gives back the player's own mute.
         [Fact]
         public void SoundManager_VolumeWeakPauseMuteAndFocus()
         {
@@ -78,7 +77,6 @@ namespace Game.Tests
             Assert.False(sound.mute || SoundPlayer.globalSoundMute);
         }
 
-        // C2 J9
         [Fact]
         public void OptionSetting_SavedOptionsComeBackNextRunAndBadFileGivesDefaults()
         {
@@ -107,7 +105,7 @@ namespace Game.Tests
             }
         }
 
-        // C2 J13: lines 1-2 skipped, line 3 the header, rows keyed by column 0; each table reads its own header.
+        // Lines 1-2 skipped, line 3 the header, rows keyed by column 0; each table reads its own header.
         [Fact]
         public void CsvTables_LoadFromResourcesAndReadByRowAndColumn()
         {
@@ -138,7 +136,6 @@ namespace Game.Tests
             }
         }
 
-        // C2 J15
         [Fact]
         public void Pool_SpawnsCachedCopiesUntilEmptyAndReusesReturnedOnes()
         {
@@ -157,7 +154,7 @@ namespace Game.Tests
             Assert.Same(a, pool.SpawnObject(1501));
         }
 
-        // C2 J15: unknown type ids, a second registration and an empty cache size change nothing.
+        // Unknown type ids, a second registration and an empty cache size change nothing.
         [Fact]
         public void Pool_IgnoresUnknownIdsRepeatsAndEmptySizes()
         {
@@ -174,7 +171,6 @@ namespace Game.Tests
             Assert.Null(pool.SpawnObject(1503));
         }
 
-        // B J1
         [Fact]
         public void LoginInfo_ParsesTheLobbysNineFields()
         {
@@ -190,7 +186,7 @@ namespace Game.Tests
             Assert.Contains(LoginInfo.NO_MARQUEE_KEY_WORD, info.temp);
         }
 
-        // B J1: only a wrong field count gives null; a bad number throws.
+        // Only a wrong field count gives null; a bad number throws.
         [Fact]
         public void LoginInfo_WrongFieldCountGivesNullBadNumberThrows()
         {

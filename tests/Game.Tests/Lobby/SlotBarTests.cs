@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The slot games' in-game bars: IG_TopBar (gaps C1 J19) and IG_SlotBar (gaps C2 J10).</summary>
+    /// <summary>The slot games' in-game bars: IG_TopBar and IG_SlotBar.</summary>
     public class SlotBarTests : LobbyTest
     {
         static GameObject Button<T>(string path) where T : Component
@@ -14,7 +14,7 @@ namespace Game.Tests
             return Add<T>(path).gameObject;
         }
 
-        // C1 J19: the top bar shows the credit, its speaker mutes music and sound, Info and Home call the game back and Home returns to
+        // The top bar shows the credit, its speaker mutes music and sound, Info and Home call the game back and Home returns to
         // the lobby; disabled buttons grey out and do nothing.
         [Fact]
         public void TopBar_CreditSpeakerInfoHomeAndDisable()
@@ -87,7 +87,7 @@ namespace Game.Tests
 
         static string Text(string path) { return Obj("SlotBar/" + path).GetComponent<UILabel>().text; }
 
-        // C2 J10: Positive and Negative step through the bet levels the money covers; Spin bets level x lines; without the money it says so.
+        // Positive and Negative step through the bet levels the money covers; Spin bets level x lines; without the money it says so.
         [Fact]
         public void SlotBar_BetLevelsSpinAndNotEnoughMoney()
         {
@@ -125,7 +125,7 @@ namespace Game.Tests
             Assert.Equal(GameErrorCode.instance.GetMsg((uint)GameErrorCode.ERRORID_COIN_NOT_ENOUGH), top.MessageUILabel.text);
         }
 
-        // C2 J10: holding Spin a second opens the auto-spin panel; a count there spins once per finished spin; AutoSpin stops it.
+        // Holding Spin a second opens the auto-spin panel; a count there spins once per finished spin; AutoSpin stops it.
         [Fact]
         public void SlotBar_HoldOpensAutoSpinWhichSpinsAfterEachSpinUntilStopped()
         {

@@ -7,10 +7,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>TopViewModel, the PC top frame: message box, menu and options (gaps C1 J11-J12, C2 J9).</summary>
+    /// <summary>TopViewModel, the PC top frame: message box, menu and options.</summary>
     public class TopFrameTests : LobbyTest
     {
-        // C1 J11: a message shows unless a more urgent one is up; its buttons run the caller's callback and close it, which lets any
+        // A message shows unless a more urgent one is up; its buttons run the caller's callback and close it, which lets any
         // message in again; the engine's keys are held back while it is up.
         [Fact]
         public void MessageBox_PriorityButtonsAndKeyHold()
@@ -43,7 +43,7 @@ namespace Game.Tests
             Assert.True(engine.GetKeyDown(KeyCode.Space));
         }
 
-        // C1 J11: a countdown message counts "%s" down each frame and at zero runs the timeout callback and closes.
+        // A countdown message counts "%s" down each frame and at zero runs the timeout callback and closes.
         [Fact]
         public void MessageBox_CountdownRunsTimeoutCallback()
         {
@@ -60,7 +60,7 @@ namespace Game.Tests
             Assert.Equal(1, timeouts);
         }
 
-        // C1 J12, C2 J9: the menu's History and Help open their pages before any login; Option opens the panel, whose volume and mute
+        // The menu's History and Help open their pages before any login; Option opens the panel, whose volume and mute
         // buttons change the SoundManager, redraw the panel and save option.cfg for the next run.
         [Fact]
         public void Menu_PagesAndOptionsSavedToOptionFile()
