@@ -12,7 +12,7 @@ public class HistoryController : MonoBehaviour
 
     //---------------
     Vector3 PanelPos;
-    bool GG = false;
+    bool isRoomInfoShown = false;
 
     void Start()
     {
@@ -26,8 +26,8 @@ public class HistoryController : MonoBehaviour
 
     void Update()
     {
-        if (GG == false && SicBo3DGameClient.isJoinRoomAck)
-            GG = true;
+        if (isRoomInfoShown == false && SicBo3DGameClient.isJoinRoomAck)
+            isRoomInfoShown = true;
         else return;
 
         HistoryCount = 20;

@@ -97,7 +97,7 @@ public class UINumberController : MonoBehaviour {
 	bool SetMusicPause = false;
 	
 	float m_CountTimeLevel;
-	bool GG = false;
+	bool isRoomInfoShown = false;
 
 	///////////////////////////////////////////////////
 	[SerializeField]
@@ -173,15 +173,15 @@ public class UINumberController : MonoBehaviour {
 		
 		if(TopViewModel.Instance() == null)
 		{
-			if(GG == true || SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
+			if(isRoomInfoShown == true || SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
 				return;
-			GG = true;
+			isRoomInfoShown = true;
 		}
 		else
 		{
-			if(GG == false && SicBo3D.SicBo3DGameClient.isJoinRoomAck == true)
+			if(isRoomInfoShown == false && SicBo3D.SicBo3DGameClient.isJoinRoomAck == true)
 			{
-				GG = true;		
+				isRoomInfoShown = true;		
 			}
 			else
 				return;

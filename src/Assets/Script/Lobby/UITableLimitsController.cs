@@ -9,22 +9,22 @@ public class UITableLimitsController : MonoBehaviour {
 	/// 當前的 Panel上方顯示的 最大最小數值
 	/// </summary>
 	public UILabel[] MaxAndMin = new UILabel[2];
-	bool GG = false;
+	bool isRoomInfoShown = false;
 	
 	void Update()
 	{
 
 		if(TopViewModel.Instance() == null)
 		{
-			if(GG == true || SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
+			if(isRoomInfoShown == true || SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
 				return;
-			GG = true;
+			isRoomInfoShown = true;
 		}
 		else
 		{
-			if(GG == false && SicBo3D.SicBo3DGameClient.isJoinRoomAck == true)
+			if(isRoomInfoShown == false && SicBo3D.SicBo3DGameClient.isJoinRoomAck == true)
 			{
-				GG = true;		
+				isRoomInfoShown = true;		
 			}
 			else
 				return;
