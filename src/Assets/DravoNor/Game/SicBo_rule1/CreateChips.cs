@@ -243,11 +243,7 @@ public class CreateChips : MonoBehaviour {
 					break;
 				}
 			}
-			if (IsPoolChip(ChipsListOther[num][j])) {
-				ChipsListOther[num][j].SetActive(false);
-			} else {
-				Destroy(ChipsListOther[num][j]);
-			}
+			ReleaseOtherChip(ChipsListOther[num][j]);
 		}
 		ChipsListOther[num].Clear();
 		NowOffectOthers = 0;
@@ -272,11 +268,7 @@ public class CreateChips : MonoBehaviour {
 	public void ClearAllOthers() {
 		for (int i = 0; i < PointSize; i++) {
 			for (int j = 0; j < ChipsListOther[i].Count; j++) {
-				if (IsPoolChip(ChipsListOther[i][j])) {
-					ChipsListOther[i][j].SetActive(false);
-				} else {
-					Destroy(ChipsListOther[i][j]);
-				}
+				ReleaseOtherChip(ChipsListOther[i][j]);
 			}
 			ChipsListOther[i].Clear();
 		}
@@ -369,13 +361,15 @@ public class CreateChips : MonoBehaviour {
 	public void SetTagActive(bool signal) {
 		Tip.SetActive(signal);
 	}
-	private bool IsPoolChip(GameObject go) {
+	// pooled chips go back to the pool; the won ones, instantiated by DrawAllWin, are destroyed
+	private void ReleaseOtherChip(GameObject go) {
 		for (int i = 0; i < ChipKind; i++) {
 			if (ChipPool[i] != null && ChipPool[i].Contains(go)) {
-				return true;
+				go.SetActive(false);
+				return;
 			}
 		}
-		return false;
+		Destroy(go);
 	}
 	public void AddLobbyMoney(int money, int BetID, int playBet) {
 		LobbyMoneyAdd += money;

@@ -42,13 +42,7 @@ public class FlashTool : ControlToolBase
             m_StopCountTime = m_StopCountTime + Time.deltaTime;
             if (m_StopCountTime > m_StopTime)
             {
-                m_CountTime = 0.0f;
-                m_StopCountTime = 0.0f;
-                if (m_UISprite != null)
-                {
-                    m_UISprite.alpha = 0.0f;
-                }
-                m_bPlay = false;
+                Stop();
             }
         }
     }
