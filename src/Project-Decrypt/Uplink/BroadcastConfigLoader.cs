@@ -210,14 +210,12 @@ namespace lannelio
 					this.m_WaitLoadingTarget.Remove(xml_file);
 					xml_file.Dispose();
 					GameEngine.Instance().OnBroadcast(broadcastGameItem.getMsg(gameTicker.m_iMsgID, gameTicker.m_sMsg), gameTicker.m_iGameID, gameTicker.m_iMsgID, gameTicker.m_sMsg);
-					this._processQueue();
 				}
 				catch (Exception)
 				{
 					DebugConsole.LogError("broadcast xml parse fail");
 					this.m_WaitLoadingTarget.Remove(xml_file);
 					xml_file.Dispose();
-					this._processQueue();
 				}
 			}
 			else
@@ -227,8 +225,8 @@ namespace lannelio
 				this.m_Configs.Add(gameTicker.m_iGameID, broadcastGameItem2);
 				this.m_WaitLoadingTarget.Remove(xml_file);
 				xml_file.Dispose();
-				this._processQueue();
 			}
+			this._processQueue();
 		}
 
 		private void _processQueue()
