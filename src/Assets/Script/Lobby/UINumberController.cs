@@ -171,21 +171,12 @@ public class UINumberController : MonoBehaviour {
 			}
 		}
 		
-		if(TopViewModel.Instance() == null)
+		if(isRoomInfoShown == false && SicBo3D.SicBo3DGameClient.isJoinRoomAck == true)
 		{
-			if(isRoomInfoShown == true || SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
-				return;
 			isRoomInfoShown = true;
 		}
 		else
-		{
-			if(isRoomInfoShown == false && SicBo3D.SicBo3DGameClient.isJoinRoomAck == true)
-			{
-				isRoomInfoShown = true;		
-			}
-			else
-				return;
-		}
+			return;
 		List<uint> hotnumber;
 		List<uint> coldnumber;
 		List<string> hotnumberFoCive = new List<string>();

@@ -14,21 +14,12 @@ public class UITableLimitsController : MonoBehaviour {
 	void Update()
 	{
 
-		if(TopViewModel.Instance() == null)
+		if(isRoomInfoShown == false && SicBo3D.SicBo3DGameClient.isJoinRoomAck == true)
 		{
-			if(isRoomInfoShown == true || SicBo3D.SicBo3DGameClient.isJoinRoomAck == false)
-				return;
 			isRoomInfoShown = true;
 		}
 		else
-		{
-			if(isRoomInfoShown == false && SicBo3D.SicBo3DGameClient.isJoinRoomAck == true)
-			{
-				isRoomInfoShown = true;		
-			}
-			else
-				return;
-		}
+			return;
 		int[] nIndex = new int[]{1,0,23,24,25,26,27,28,29,2,2,2,8,37,43,49};
 		int[] nTime = new int[]{1,1,1,1,1,1,1,1,1,1,2,12,1,1,1,1};
 		for(int i = 0; i < 16 ; i++)
