@@ -133,6 +133,7 @@ public class ThreeKingdom_Join_Recv
 
     //!!
     //スピン失敗
+    public delegateDef dgChargeFailed;
     public void Recv_ChargeFailed(Command data)
     {
         DebugConsole.Log("===== Recv_ChargeFailed =====", DebugConsole.MessageType.INPUT);
@@ -143,6 +144,8 @@ public class ThreeKingdom_Join_Recv
 
 
         DebugConsole.Log(DateTime.Now + " ===== Recv_ChargeFailed OK =====");
+
+        dgChargeFailed();
     }
 
     //!!

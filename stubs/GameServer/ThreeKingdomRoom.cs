@@ -1,4 +1,4 @@
-// Stand-in for the ThreeKingdom game server: ThreeKingdom_LocalSever answers the join, the spin's face and lines and the settle; the room answers the fever and the bonus plainly; the base charges the bet and pays the win.
+// Stand-in for the ThreeKingdom game server: ThreeKingdom_LocalSever answers the join, the spin's face and lines and the settle; the room answers the fever and the bonus plainly; the base charges the bet (CHARGE_FAILED to a bet above the credit) and pays the win.
 using System.Collections.Generic;
 using System.Linq;
 using Bralefen.Common;
@@ -44,6 +44,11 @@ public class ThreeKingdomRoom : GameRoom
 		case ThreeKingdom_Protocol.TK_U2G_SPIN_REQ:
 			m_bet = command.ReadInt32();
 			command.ResetContentPosition();
+			if (m_bet > money)
+			{
+				Send(Reply(ThreeKingdom_Protocol.TK_G2U_CHARGE_FAILED, m_bet, money, money, ThreeKingdom_Protocol.CHARGE_FAILED_INSUFFICIENT_CREDIT));
+				return;
+			}
 			AddMoney(-m_bet);
 			m_status = m_next;
 			m_next = m_round = m_level = m_bonusWin = 0;

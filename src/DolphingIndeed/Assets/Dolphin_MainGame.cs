@@ -183,6 +183,7 @@ public class Dolphin_MainGame : MonoBehaviour
 		Dolphin.DolphinClient.Instance.delegateJoinOK = new Dolphin.DolphinClient.delegateDef(onRecvJoin);
         Dolphin_Join_Recv.Instance.dgJoinLobbyComplete = new Dolphin_Join_Recv.delegateDef(onRecvJoinLobbyComplete);
         Dolphin_Join_Recv.Instance.dgSpinAck = new Dolphin_Join_Recv.delegateDef(onRecvSpinAck);
+        Dolphin_Join_Recv.Instance.dgChargeFailed = new Dolphin_Join_Recv.delegateDef(onRecvChargeFailed);
         Dolphin_Join_Recv.Instance.dgSpinSettleAck = new Dolphin_Join_Recv.delegateDef(onRecvSpinSettleAck);
 
         Dolphin_Join_Recv.Instance.dgFeverSpinAck = new Dolphin_Join_Recv.delegateDef(onRecvFeverSpinAck);
@@ -200,6 +201,7 @@ public class Dolphin_MainGame : MonoBehaviour
 		Dolphin.DolphinClient.Instance.delegateJoinOK -= new Dolphin.DolphinClient.delegateDef(onRecvJoin);
         Dolphin_Join_Recv.Instance.dgJoinLobbyComplete -= new Dolphin_Join_Recv.delegateDef(onRecvJoinLobbyComplete);
         Dolphin_Join_Recv.Instance.dgSpinAck -= new Dolphin_Join_Recv.delegateDef(onRecvSpinAck);
+        Dolphin_Join_Recv.Instance.dgChargeFailed -= new Dolphin_Join_Recv.delegateDef(onRecvChargeFailed);
         Dolphin_Join_Recv.Instance.dgSpinSettleAck -= new Dolphin_Join_Recv.delegateDef(onRecvSpinSettleAck);
 
         Dolphin_Join_Recv.Instance.dgFeverSpinAck -= new Dolphin_Join_Recv.delegateDef(onRecvFeverSpinAck);
@@ -949,6 +951,14 @@ public class Dolphin_MainGame : MonoBehaviour
     public void onRecvSpinAck()
     {
         m_bSpinAck = true;
+    }
+    //Call From Join _recv: the bet was not charged, so the spin ends on the face before it with the credit the base has
+    public void onRecvChargeFailed()
+    {
+        ReelCtrl.setSymbolReelGroupData(Dolphin_GameData.m_mainReelFace.ToArray());
+        m_bIgnoreCheckBtn = m_bAutoSpin;
+        _updUsrMoney(Dolphin.DolphinClient.Instance.m_userClient.money, true);
+        m_stu = State.INIT;
     }
     //Call From Join _recv
     public void onRecvSpinSettleAck()

@@ -108,7 +108,8 @@ namespace Game.Tests
             Assert.Empty(Errors);
         }
 
-        // Spin asks the local server, the reels stop on its face and the round settles; a winning spin shows its line and pays
+        // Spin asks the local server, the reels stop on its face and the round settles; a winning spin shows its line and pays;
+        // a bet the server fails to charge ends the spin on the face before it, with the base's credit, too little for another
         [Fact]
         public void SpinStopsOnTheServersFaceSettlesAndPaysTheWinningLine()
         {
@@ -130,6 +131,17 @@ namespace Game.Tests
             Assert.True(PlayerLoop.RunUntil(Ready, 10f));
             Assert.Equal("30", Text(MG + "SlotBar/Win/Label"));
             Assert.Equal("100,021", Text(MG + "TopBar/Credit/Number"));
+
+            m_player.money = 5;
+            Click(Find(MG + "SlotBar/SpinBtn"));
+            Await(Dolphin_Protocol.DOLPHIN_U2G_SPIN_REQ, 2);
+            Send(Reply(Dolphin_Protocol.DOLPHIN_G2U_CHARGE_FAILED, Dolphin_Protocol.CHARGE_FAILED_INSUFFICIENT_CREDIT, 4, 0, 0));
+            Assert.True(PlayerLoop.RunUntil(Ready, 2f));
+            for (int i = 0; i < 15; i++) Assert.Equal(Name(FACE[i]), Symbol(i));
+            Assert.Equal("5", Text(MG + "TopBar/Credit/Number"));
+            Click(Find(MG + "SlotBar/SpinBtn"));
+            Frames(2);
+            Assert.Equal(2, Sent(Dolphin_Protocol.DOLPHIN_U2G_SPIN_REQ));
             Assert.Empty(Errors);
         }
 

@@ -139,6 +139,21 @@ namespace Game.Tests
             Assert.NotEqual(0, Reel(0).getSpinState());
         }
 
+        // A bet the server fails to charge ends the spin on the face before it, and the game waits for a spin again
+        [Fact]
+        public void ABetTheServerFailsToChargeEndsTheSpinOnTheFaceBeforeIt()
+        {
+            Scene(false, Join(new iG01_RecoverData { m_mainReelFace = LOCAL_FACE.ToList() }));
+            Until(Idle);
+            Click(Go("SlotBar/SpinBtn"));
+            Frames(2);
+            Assert.False(Idle());
+            Feed(Cmd(ThreeKingdom_Protocol.TK_G2U_CHARGE_FAILED, 9, 5, 5, ThreeKingdom_Protocol.CHARGE_FAILED_INSUFFICIENT_CREDIT));
+            Assert.True(PlayerLoop.RunUntil(Idle, 2f));
+            Assert.Equal(LOCAL_FACE.Select(f => "NormalSymbol_" + f.ToString("00")), Enumerable.Range(0, 15).Select(Face));
+            Assert.Empty(Errors);
+        }
+
         // The winning lines show one by one: the line drawn, its mark lit among dark ones, its winning cells framed and lit,
         // the bar's win adding up line by line
         [Fact]

@@ -157,6 +157,7 @@ public class ThreeKingdom_MainGame : MonoBehaviour
 
 		ThreeKingdom_Join_Recv.Instance.dgJoinLobbyComplete = new ThreeKingdom_Join_Recv.delegateDef(onRecvJoinLobbyComplete);
 		ThreeKingdom_Join_Recv.Instance.dgSpinAck = new ThreeKingdom_Join_Recv.delegateDef(onRecvSpinAck);
+		ThreeKingdom_Join_Recv.Instance.dgChargeFailed = new ThreeKingdom_Join_Recv.delegateDef(onRecvChargeFailed);
 		ThreeKingdom_Join_Recv.Instance.dgSpinSettleAck = new ThreeKingdom_Join_Recv.delegateDef(onRecvSpinSettleAck);
 		ThreeKingdom_Join_Recv.Instance.dgFeverSpinAck = new ThreeKingdom_Join_Recv.delegateDef(onRecvFeverSpinAck);
 		ThreeKingdom_Join_Recv.Instance.dgFeverSettleAck = new ThreeKingdom_Join_Recv.delegateDef(onRecvFeverSettleAck);
@@ -172,6 +173,7 @@ public class ThreeKingdom_MainGame : MonoBehaviour
 
 		ThreeKingdom_Join_Recv.Instance.dgJoinLobbyComplete -= new ThreeKingdom_Join_Recv.delegateDef(onRecvJoinLobbyComplete);
 		ThreeKingdom_Join_Recv.Instance.dgSpinAck -= new ThreeKingdom_Join_Recv.delegateDef(onRecvSpinAck);
+		ThreeKingdom_Join_Recv.Instance.dgChargeFailed -= new ThreeKingdom_Join_Recv.delegateDef(onRecvChargeFailed);
 		ThreeKingdom_Join_Recv.Instance.dgSpinSettleAck -= new ThreeKingdom_Join_Recv.delegateDef(onRecvSpinSettleAck);
 		ThreeKingdom_Join_Recv.Instance.dgFeverSpinAck -= new ThreeKingdom_Join_Recv.delegateDef(onRecvFeverSpinAck);
 		ThreeKingdom_Join_Recv.Instance.dgFeverSettleAck -= new ThreeKingdom_Join_Recv.delegateDef(onRecvFeverSettleAck);
@@ -1132,6 +1134,16 @@ public class ThreeKingdom_MainGame : MonoBehaviour
 	public void onRecvSpinAck()
 	{
 		m_bSpinAck = true;
+	}
+
+	// the bet was not charged, so the spin ends on the face before it with the credit the base has
+	public void onRecvChargeFailed()
+	{
+		ReelCtrl.setSymbolReelGroupData(ThreeKingdom_GameData.m_mainReelFace.ToArray());
+		GlobalResource.SndMgr.StopMusic();
+		m_bIgnoreCheckBtn = m_bAutoSpin;
+		_updUsrMoney(ThreeKingdom.ThreeKingdomClient.Instance.m_userClient.money, true);
+		m_stu = State.INIT;
 	}
 
 	public void onRecvSpinSettleAck()

@@ -8,6 +8,7 @@ public class Dolphin_Join_Recv
 {
     public delegateDef dgJoinLobbyComplete;
     public delegateDef dgSpinAck;
+    public delegateDef dgChargeFailed;
     public delegateDef dgSpinSettleAck;
     public delegateDef dgFeverSpinAck;
     public delegateDef dgFeverSettleAck;
@@ -158,6 +159,8 @@ public class Dolphin_Join_Recv
         int minGate = data.ReadInt32();
 
         DebugConsole.Log(DateTime.Now + " ===== Recv_ChargeFailed OK =====");
+
+        dgChargeFailed();
     }
 
     public void Recv_SpinSettleAck(Command data)
