@@ -8,6 +8,7 @@ using Bralefen.User.Message.ConstValue;
 using Bralefen.User.Message;
 using Ishtar;
 using System.Timers;
+using System.Runtime.CompilerServices;
 
 namespace Bralefen.User.Message
 {
@@ -60,6 +61,7 @@ namespace Bralefen.User.Message
         private List<int> m_nextDeleteIndexQueue;
         private int m_nowDeleteIndex = -1;
         System.Timers.Timer m_deleteNextMailTimer = new System.Timers.Timer( 5000 );
+        // the timers fire on pool threads: the methods that touch these queues and maps are Synchronized, one at a time
 
 
         #region property
@@ -117,6 +119,7 @@ namespace Bralefen.User.Message
             m_messageClinet.SendCommand( cmd );
         }
 
+        [MethodImpl( MethodImplOptions.Synchronized )]
         internal void OnReceiveMailBase( Command cmd )
         {
             IntData data = cmd.ReadObject<IntData>();
@@ -165,6 +168,7 @@ namespace Bralefen.User.Message
             m_messageClinet.SendCommand( cmd );
         }
 
+        [MethodImpl( MethodImplOptions.Synchronized )]
         internal void OnReceiveMailList( Command cmd )
         {
             GtMailList data = cmd.ReadObject<GtMailList>();
@@ -215,6 +219,7 @@ namespace Bralefen.User.Message
 
         #endregion
         #region GET_MAIL_CONTENT
+        [MethodImpl( MethodImplOptions.Synchronized )]
         public void RequestMailContent( int mailIndex )
         {
             MailContentInfo contentInfo = GetMailContentInfo( mailIndex );
@@ -243,6 +248,7 @@ namespace Bralefen.User.Message
             m_messageClinet.SendCommand( cmd );
         }
 
+        [MethodImpl( MethodImplOptions.Synchronized )]
         internal void OnReceiveMailContent( Command cmd )
         {
             MailContentInfo extraData = cmd.ReadObject<MailContentInfo>();
@@ -335,6 +341,7 @@ namespace Bralefen.User.Message
         }
         #endregion
         #region READ_MAIL
+        [MethodImpl( MethodImplOptions.Synchronized )]
         internal void OnReceiveNewMail( Command cmd )
         {
             GtMailInfo data = cmd.ReadObject<GtMailInfo>();
@@ -414,6 +421,7 @@ namespace Bralefen.User.Message
         }
         #endregion
         #region DELETE_MAIL
+        [MethodImpl( MethodImplOptions.Synchronized )]
         public void RequestDeleteMail( int mailIndex )
         {
             if( m_nowDeleteIndex != -1 )
@@ -452,6 +460,7 @@ namespace Bralefen.User.Message
             }
         }
 
+        [MethodImpl( MethodImplOptions.Synchronized )]
         internal void OnReceiveDeleteMail( bool isSuccess )
         {
             if( isSuccess )
@@ -507,6 +516,7 @@ namespace Bralefen.User.Message
         #endregion
 
         #region ICALL_MAIL_RESULT
+        [MethodImpl( MethodImplOptions.Synchronized )]
         internal void OnReceiveMailResult( Command cmd )
         {
             IntData data = cmd.ReadObject<IntData>();
@@ -574,6 +584,7 @@ namespace Bralefen.User.Message
 
         #region function
 
+        [MethodImpl( MethodImplOptions.Synchronized )]
         private void OnRequestNextList( object source, ElapsedEventArgs e )
         {
             if( m_mailIndex == -1 )
@@ -588,6 +599,7 @@ namespace Bralefen.User.Message
             }
         }
 
+        [MethodImpl( MethodImplOptions.Synchronized )]
         private void OnRequestNextContent( object source, ElapsedEventArgs e )
         {
             if( m_nowRequestContentIndex != -1 )
@@ -605,6 +617,7 @@ namespace Bralefen.User.Message
             }
         }
 
+        [MethodImpl( MethodImplOptions.Synchronized )]
         private void OnDeleteNextMail( object source, ElapsedEventArgs e )
         {
             if( m_nowDeleteIndex != -1 )
